@@ -1,0 +1,22 @@
+using System.Drawing;
+using Evroren.Base.Gui;
+using Evroren.Base.Sys;
+
+namespace Evroren.Standard.Gui
+{
+	[Options("Look")]
+	public class ChartFilledCircle : ChartItem
+	{
+		public float Radius;
+		public Brush Brush;
+
+		public override void Draw(ChartView view)
+		{
+			// Filled circles are drawn only in Normal mode and never otherwise.
+			bool brighten = (view.DrawMode == HoroscopeViewDrawMode.Normal);
+
+			if (brighten && Brush != null)
+				view.FillCircle(Brush, Radius);
+		}
+	}
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace Evroren.Standard.Gui
+{
+	public class ChartViewAttribute : Attribute
+	{
+	}
+}
