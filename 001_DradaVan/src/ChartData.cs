@@ -128,10 +128,10 @@ namespace DradaVan
 				string dir = Options.Look.PresetDirectory + "\\images\\";
 				// A copy under the current language folder wins; any load failure is swallowed and
 				// the shared folder is tried next.
-				try { image = new Bitmap(dir + Config.Language + "\\" + value); }
+				try { image = new Bitmap((dir + Config.Language + "\\" + value).Replace('\\', System.IO.Path.DirectorySeparatorChar)); }
 				catch (Exception) {}
 				if (image == null)
-					try { image = new Bitmap(dir + value); }
+					try { image = new Bitmap((dir + value).Replace('\\', System.IO.Path.DirectorySeparatorChar)); }
 					catch (Exception) {}
 			}
 		}

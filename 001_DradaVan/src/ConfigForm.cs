@@ -12,7 +12,6 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraTab;
 
 using Evroren.Base.Astro;
-using Evroren.Base.Graphic;
 using Evroren.Base.Gui;
 using Evroren.Base.Sys;
 using Evroren.Base.Common;

@@ -9,6 +9,7 @@ using Evroren.Base.Gui;
 using Evroren.Base.Sys;
 using Evroren.Database.Data;
 using Evroren.Standard.Gui;
+using HoroscopeView = Evroren.Standard.Gui.HoroscopeView;
 
 using DradaVan.Properties;
 
@@ -137,6 +138,7 @@ namespace DradaVan
 				}
 			}
 			// initialize configuration
+			SplashScreen.Instance.Show();
 			Config.InitializeLanguage();
 			Config.Initialize(Resources.ProductDisplayName);
 			Config.Instance.AddObject("AstralScreen/globals", this);
@@ -221,7 +223,7 @@ namespace DradaVan
 			DateTime now = DateTime.Now;
 			// The offset is taken for the same instant as the copied fields, so the date and the
 			// zone agree across a daylight-saving change.
-			TimeSpan utcOffset = TimeZone.CurrentTimeZone.GetUtcOffset(now);
+			TimeSpan utcOffset = System.TimeZone.CurrentTimeZone.GetUtcOffset(now);
 			horo.Birth.Date.Year = now.Year;
 			horo.Birth.Date.Month = now.Month;
 			horo.Birth.Date.Day = now.Day;
@@ -235,7 +237,7 @@ namespace DradaVan
 				horo.Birth.TimeDesc.ZoneWest = utcOffset.Ticks < 0;
 				horo.Birth.TimeDesc.ZoneHour = Math.Abs(utcOffset.Hours);
 				horo.Birth.TimeDesc.ZoneMinute = Math.Abs(utcOffset.Minutes);
-				horo.Birth.TimeDesc.Zone = PlaceDatabase.Instance.GetTimeZone(horo.Birth.TimeDesc, now.IsDaylightSavingTime() ? TimeZoneType.Daylight : TimeZoneType.Standard);
+				horo.Birth.TimeDesc.Zone = PlaceDatabase.Instance.GetTimeZone(horo.Birth.TimeDesc, now.IsDaylightSavingTime() ? TimeZoneType.Summer : TimeZoneType.Base);
 			}
 		}
 

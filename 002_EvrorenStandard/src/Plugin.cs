@@ -7,6 +7,7 @@ using Evroren.Base.Sys;
 using Evroren.SweIntf;
 using Evroren.Standard.Astro;
 using Evroren.Standard.Gui;
+using HoroscopeView = Evroren.Standard.Gui.HoroscopeView;
 
 namespace Evroren.Standard {
 	internal class Plugin : IPlugin {

@@ -27,11 +27,11 @@ namespace Evroren.Database {
 			// Each AddType is followed by its column value; the pairs appear to go together, so
 			// keep them in order.
 			HoroscopeBrowser.Instance.Elements.AddType("Axis/Ascendant");
-			HoroscopeBrowser.Instance.Columns.AddValue(PositionsViewColumn.Position);
+			HoroscopeBrowser.Instance.Columns.AddValue(PositionsViewColumn.Longitude);
 			HoroscopeBrowser.Instance.Elements.AddType("Planet/Sun");
-			HoroscopeBrowser.Instance.Columns.AddValue(PositionsViewColumn.Position);
+			HoroscopeBrowser.Instance.Columns.AddValue(PositionsViewColumn.Longitude);
 			HoroscopeBrowser.Instance.Elements.AddType("Planet/Moon");
-			HoroscopeBrowser.Instance.Columns.AddValue(PositionsViewColumn.Position);
+			HoroscopeBrowser.Instance.Columns.AddValue(PositionsViewColumn.Longitude);
 			TimeZoneBrowser.Initialize();
 			PlaceBrowser.Initialize();
 		}

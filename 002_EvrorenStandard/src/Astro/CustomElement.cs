@@ -25,6 +25,11 @@ namespace Evroren.Standard.Astro {
 		}
 	}
 
+	/// <summary>Custom element without a position.</summary>
+	public class CustomNullElement : Evroren.Base.Astro.Element {
+		public CustomNullElement (ElementType ptype, Horoscope horo) : base(ptype, horo) {}
+	}
+
 	/// <summary>Custom geocentric position.</summary>
 	/// <remarks>3.3.7/10.5.0</remarks>
 	

@@ -6,6 +6,8 @@ using Evroren.Base.Common;
 using Evroren.Base.IO;
 using Evroren.Base.Sys;
 using Evroren.Base.Mat;
+using Color = System.Drawing.Color;
+using Brush = System.Drawing.Brush;
 
 namespace Evroren.Standard.Astro
 {

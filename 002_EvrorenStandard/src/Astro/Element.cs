@@ -10,8 +10,10 @@ namespace Evroren.Standard.Astro
 	// Element class
 	//
 
-	public class Element
+	public abstract class Element : Evroren.Base.Astro.Element
 	{
+		protected Element(ElementType type, Horoscope horo) : base(type, horo) { }
+
 		// Array sign types
 		internal static ElementType[] signTypes = new ElementType[13];
 

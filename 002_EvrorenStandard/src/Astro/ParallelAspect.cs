@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using Evroren.Base;
-using Evroren.Base.Data;
 using Evroren.Base.Astro;
 using Evroren.Base.Mat;
 using Evroren.Base.IO;
+using Brush = System.Drawing.Brush;
 
 
 namespace Evroren.Standard.Astro {
@@ -25,11 +25,11 @@ namespace Evroren.Standard.Astro {
 		}
 		internal static List<ParallelAspectType> parallelAspectTypes = new List<ParallelAspectType>();
 
-		public static ParallelAspect GetParallelAspect(Element elemA, Element elemB) {
+		public static ParallelAspect GetParallelAspect(Base.Astro.Element elemA, Base.Astro.Element elemB) {
 			return (ParallelAspect)elemA.Horoscope.GetRelation(parallelAspectRelationType).GetRelationship(elemA, elemB);
 		}
 
-		public static ParallelAspect DetermineParallelAspect(Element elemA, Element elemB, double globorbfact, Relation owner) {
+		public static ParallelAspect DetermineParallelAspect(Base.Astro.Element elemA, Base.Astro.Element elemB, double globorbfact, Relation owner) {
 			if (!(elemA is IGeocentric))
 				return null;
 			if (!(elemB is IGeocentric))

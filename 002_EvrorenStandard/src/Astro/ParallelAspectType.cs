@@ -4,6 +4,8 @@ using Evroren.Base.Sys;
 using Evroren.Standard.Gui;
 using System;
 using System.Drawing;
+using Color = System.Drawing.Color;
+using Brush = System.Drawing.Brush;
 
 namespace Evroren.Standard.Astro
 {
@@ -66,7 +68,7 @@ namespace Evroren.Standard.Astro
             Options.Look.AddObject("ParallelAspect/" + base.Name, this);
         }
 
-        public override bool IsExactionPassed(Element elemA0, Element elemA1, Element elemB0, Element elemB1)
+        public override bool IsExactionPassed(Base.Astro.Element elemA0, Base.Astro.Element elemA1, Base.Astro.Element elemB0, Base.Astro.Element elemB1)
         {
             // Both snapshots of each side must be the same element, and only geocentric points
             // have a declination.

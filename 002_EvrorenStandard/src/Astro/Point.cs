@@ -66,7 +66,7 @@ namespace Evroren.Standard.Astro
 
 			Element.houseTypes[pindex]=this;
 		}
-		public override Element CreateInstance(Horoscope horo)
+		public override Base.Astro.Element CreateInstance(Horoscope horo)
 		{
 			return new SweHouse(this, horo);
 		}

@@ -8,6 +8,8 @@ using Evroren.Base.Mat;
 using Evroren.Base.Sys;
 using Evroren.Base.Common;
 using Evroren.Base.Gui;
+using Color = System.Drawing.Color;
+using Brush = System.Drawing.Brush;
 
 namespace Evroren.Standard.Astro
 {
@@ -114,7 +116,7 @@ namespace Evroren.Standard.Astro
 			Options.Calculation.AddObject("Aspect/"+Name, this);
 			Options.Look.AddObject("Aspect/"+Name, this);
 		}
-		public override bool IsExactionPassed(Element elemA0, Element elemA1, Element elemB0, Element elemB1)
+		public override bool IsExactionPassed(Base.Astro.Element elemA0, Base.Astro.Element elemA1, Base.Astro.Element elemB0, Base.Astro.Element elemB1)
 		{
 			if(elemA0.Type!=elemA1.Type) return false;
 			if(elemB0.Type!=elemB1.Type) return false;
@@ -155,7 +157,7 @@ namespace Evroren.Standard.Astro
 			}
 		}
 
-		void IChartRelationRingType.Add(ChartView view, Element elem)
+		void IChartRelationRingType.Add(ChartView view, Base.Astro.Element elem)
 		{
 			if((elem as IGeocentric)==null) return;
 			ChartSymbolRingElement be=new ChartSymbolRingElement();
@@ -199,11 +201,11 @@ namespace Evroren.Standard.Astro
 		{
 			get{ return aspectTypes; }
 		}
-		public static Aspect GetAspect(Element elemA, Element elemB)
+		public static Aspect GetAspect(Base.Astro.Element elemA, Base.Astro.Element elemB)
 		{
 			return (Aspect)(elemA.Horoscope.GetRelation(aspectRelationType).GetRelationship(elemA, elemB));
 		}
-		public static Aspect DetermineAspect(Element elemA, Element elemB, double globorbfact, Relation owner)
+		public static Aspect DetermineAspect(Base.Astro.Element elemA, Base.Astro.Element elemB, double globorbfact, Relation owner)
 		{
 			if(!(elemA is IGeocentric) || !(elemA is IAspectable)) return null;
 			if(!(elemB is IGeocentric) || !(elemB is IAspectable)) return null;

@@ -24,7 +24,7 @@ namespace Evroren.Standard.Astro {
             Element.signTypes[pindex] = this;
 		}
 
-		public override Element CreateInstance(Horoscope horo) {
+		public override Base.Astro.Element CreateInstance(Horoscope horo) {
 			return new Sign(this, horo);
 		}
 

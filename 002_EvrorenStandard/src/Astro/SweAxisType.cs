@@ -5,6 +5,7 @@ using Evroren.Base.Astro;
 using Evroren.SweIntf;
 using Evroren.Standard.Astro;
 using Evroren.Standard.Gui;
+using Angle = Evroren.Standard.Gui.Angle;
 
 namespace Evroren.Standard.Astro {
 	class SweAxisType : CelestialPointType {
@@ -29,7 +30,7 @@ namespace Evroren.Standard.Astro {
             score2 = pscore2;
         }
 
-		public override Element CreateInstance(Horoscope horo) {
+		public override Base.Astro.Element CreateInstance(Horoscope horo) {
 			return new SweAxis(this, horo);
 		}
 

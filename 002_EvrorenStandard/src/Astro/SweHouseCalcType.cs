@@ -50,7 +50,7 @@ namespace Evroren.Standard.Astro
       // 'E' selects equal houses only to fill the axes array (Asc at 0, MC at 1); the cusps come
       // from the active house system below.
       Swe.swe_houses_armc(ramc, Horoscope.Birth.Location.Latitude.Degrees, Element.GetBaseCalc(Horoscope).Obliquity, 'E', pos, sweAxises);
-      houses = Evroren.Standard.HouseSystemGlobals.Instance.ActiveSystem.Houses(ramc, Horoscope.Birth.Location.Latitude.Degrees, Element.GetBaseCalc(Horoscope).Obliquity);
+      houses = HouseSystemGlobals.Instance.ActiveSystem.Houses(ramc, Horoscope.Birth.Location.Latitude.Degrees, Element.GetBaseCalc(Horoscope).Obliquity);
 
 			// Marked valid only after all three results are set, so a throw above means the next
 			// access tries again.

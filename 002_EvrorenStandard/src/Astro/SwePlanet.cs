@@ -2,6 +2,7 @@ using Evroren.Base.Astro;
 using Evroren.Base.Mat;
 using Evroren.SweIntf;
 using Evroren.Standard.Gui;
+using Vector3 = Evroren.Base.Mat.Vector3;
 using System;
 
 namespace Evroren.Standard.Astro
@@ -18,7 +19,7 @@ namespace Evroren.Standard.Astro
 
         private double distance;
 
-        private Evroren.Base.Astro.Dignity dignity;
+        private Dignity dignity;
 
         private double longitudeSpeed;
 
@@ -52,7 +53,7 @@ namespace Evroren.Standard.Astro
             }
         }
 
-        public Evroren.Base.Astro.Dignity Dignity
+        public Dignity Dignity
         {
             get
             {

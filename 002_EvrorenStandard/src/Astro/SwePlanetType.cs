@@ -3,7 +3,7 @@ using Evroren.Base.Mat;
 using Evroren.Base.Astro;
 using Evroren.Base.Gui;
 using Evroren.Base.Sys;
-using SweIntf;
+using Evroren.SweIntf;
 
 namespace Evroren.Standard.Astro
 {

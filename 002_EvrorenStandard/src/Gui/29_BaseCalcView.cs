@@ -14,17 +14,6 @@ using Evroren.Base.Gui;
 //				<= HoroscopeTableView
 
 namespace Evroren.Standard.Gui {
-public enum BaseCalcViewColumn {
-	Name,
-	Type,
-	Time,
-	Location,
-	RAMC,
-	Obliquity,
-	Nutation,
-	Ayanamsa
-}
-
 ///
 /// Type definition for BaseCalcView
 ///
@@ -44,18 +33,10 @@ public class BaseCalcViewType : HoroscopeTableViewType {
 		Options.Display.AddObject("BaseCalcView/" + Name, this);
 	}
 
-	public override HoroscopeView CreateInstance() {
+	public override Base.Gui.HoroscopeView CreateInstance() {
 		return new BaseCalcView(this);
 	}
 } // class BaseCalcViewType
-
-///
-/// Resources
-///
-public struct BaseCalcViewStrings {
-
-	public string[] Columns;
-}
 
 ///
 /// View instance definition for BaseCalcView

@@ -4,6 +4,7 @@ using Evroren.Base.Sys;
 using Evroren.Base.Gui;
 using Evroren.Base.Mat;
 using Evroren.Base.Astro;
+using Brush = System.Drawing.Brush;
 
 namespace Evroren.Standard.Gui {
 

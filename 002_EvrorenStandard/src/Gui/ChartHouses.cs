@@ -1,4 +1,3 @@
-using Evroren.Base.Admin;
 using Evroren.Base.Sys;
 using Evroren.Base.Gui;
 using Evroren.Base.Mat;

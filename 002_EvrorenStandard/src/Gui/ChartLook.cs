@@ -9,6 +9,8 @@ using Evroren.Base.Astro;
 using Evroren.Base.Mat;
 using Color = System.Drawing.Color;
 using MatColor = Evroren.Base.Mat.Color;
+using Brush = System.Drawing.Brush;
+using Pen = System.Drawing.Pen;
 
 namespace Evroren.Standard.Gui {
 	/// <summary>

@@ -5,6 +5,8 @@ using ArrangedItem = Evroren.Base.Mat.Arrange.ArrangedItem;
 using Evroren.Base.Gui;
 using Evroren.Base.Sys;
 using Brush = System.Drawing.Brush;
+using Pen = System.Drawing.Pen;
+using Color = System.Drawing.Color;
 
 namespace Evroren.Standard.Gui
 {
@@ -79,7 +81,7 @@ namespace Evroren.Standard.Gui
                     pointerlengs[i] = 0.5f * (float)Math.Sqrt(symsize1.Width * symsize1.Width + symsize1.Height * symsize1.Height);
                     // Turns that half-size, seen from the ring centre at SymbolCenterRadius, into
                     // an angle in degrees, so the arranger can space the symbols by angle.
-                    arritem.Radius = (float)Angle.RadToDeg(Math.Atan2(0.9f * pointerlengs[i], sring.SymbolCenterRadius));
+                    arritem.Radius = (float)Base.Mat.Angle.RadToDeg(Math.Atan2(0.9f * pointerlengs[i], sring.SymbolCenterRadius));
                 }
 
                 // Optional outer symbol
@@ -97,7 +99,7 @@ namespace Evroren.Standard.Gui
                         float pointerleng2 = 0.5f * (float)Math.Sqrt(symsize2.Width * symsize2.Width + symsize2.Height * symsize2.Height);
                         // The outer symbol sits on its own radius, and the wider of the two angles
                         // decides how much room the element takes.
-                        arritem.Radius = Math.Max(arritem.Radius, (float)Angle.RadToDeg(Math.Atan2(0.9f * pointerleng2, sring.OuterSymbolCenterRadius)));
+                        arritem.Radius = Math.Max(arritem.Radius, (float)Base.Mat.Angle.RadToDeg(Math.Atan2(0.9f * pointerleng2, sring.OuterSymbolCenterRadius)));
                     } 
                 }
 

@@ -105,7 +105,7 @@ namespace Evroren.Standard.Gui
 		}
 
 		// Create instance
-		public override HoroscopeView CreateInstance()
+		public override Base.Gui.HoroscopeView CreateInstance()
 		{
 			// This creates an instance of this
 			return new PositionsView(this);
@@ -487,7 +487,7 @@ namespace Evroren.Standard.Gui
 
                 case PositionsViewColumn.HelioCoords:
 				{
-					if (elem is IHeliocentric && ((IHeliocentric)elem).HelioPosition != Vector3.Null)
+					if (elem is IHeliocentric && ((IHeliocentric)elem).HelioPosition != Base.Mat.Vector3.Null)
 						item.Text = Vector3.ToSymbolString(((IHeliocentric)elem).HelioPosition, true, 2, 4);
 					else
 						item.BackBrush = HoroscopeTableViewGlobals.Instance.DarkItemBrush;

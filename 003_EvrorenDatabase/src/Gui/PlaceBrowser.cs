@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
-using DevExpress.XtraBars;
-using Evroren.Base.Layout;
 using Evroren.Base.Gui;
 using Evroren.Base.Astro;
 using Evroren.Database.Data;
