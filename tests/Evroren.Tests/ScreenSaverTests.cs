@@ -40,3 +40,97 @@ namespace Evroren.Tests
 		}
 	}
 }
+
+namespace Evroren.Tests
+{
+	using System.Drawing;
+	using System.Reflection;
+	using System.Windows.Forms;
+	using DradaVan;
+
+	public class ScreenFormTests
+	{
+		static MainForm mainForm;
+
+		/// <summary>The screen saver's main form, built as Program.Main builds it (no argument).</summary>
+		internal static MainForm MainForm()
+		{
+			TestProgram.Start();
+			if (mainForm == null)
+				mainForm = new MainForm(new string[0]);
+			return mainForm;
+		}
+
+		static ScreenForm ShowScreen(out Control canvas)
+		{
+			ScreenForm form = new ScreenForm(Screen.PrimaryScreen, TestProgram.MakeHoroscope(2000, 1, 1, 12, 0, "Budapest, HU"));
+			form.Show();
+			Application.DoEvents();
+			canvas = form.Controls[0];
+			return form;
+		}
+
+		static void Raise(Control canvas, string method, EventArgs e)
+		{
+			canvas.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(canvas, new object[] { e });
+		}
+
+		static int Count(Bitmap bmp, int rgb)
+		{
+			int n = 0;
+			for (int y = 0; y < bmp.Height; y += 2)
+				for (int x = 0; x < bmp.Width; x += 2)
+					if ((bmp.GetPixel(x, y).ToArgb() & 0xFFFFFF) == rgb)
+						n++;
+			return n;
+		}
+
+		[Fact]
+		public void ScreenShowsTheChartInTheLookColours()
+		{
+			MainForm();
+			Evroren.Base.Sys.Options.Look.ActivePreset = "Standard";
+			Control canvas;
+			ScreenForm form = ShowScreen(out canvas);
+			try
+			{
+				Assert.True(form.TopMost);
+				Assert.Equal(Screen.PrimaryScreen.Bounds, form.Bounds);
+				using (Bitmap bmp = new Bitmap(canvas.Width, canvas.Height))
+				{
+					canvas.DrawToBitmap(bmp, new Rectangle(0, 0, bmp.Width, bmp.Height));
+					Assert.True(Count(bmp, 0xC2CBD9) > 1000);    // the inner disc
+					Assert.True(Count(bmp, 0xDCE0E6) > 1000);    // the planets ring fill
+					Color top = bmp.GetPixel(bmp.Width / 2, 0);  // the back gradient starts at A0B0C5
+					Assert.InRange(top.B, 0xC0, 0xC6);
+				}
+			}
+			finally { form.Dispose(); }
+		}
+
+		[Theory]
+		[InlineData(QuitMode.AnyKeyOrMouse, true, true)]
+		[InlineData(QuitMode.AnyKey, false, true)]
+		[InlineData(QuitMode.EscOnly, false, false)]
+		public void InputQuitsByQuitMode(QuitMode mode, bool mouseQuits, bool keyQuits)
+		{
+			MainForm().QuitMode = mode;
+			Control canvas;
+			ScreenForm form = ShowScreen(out canvas);
+			Raise(canvas, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 10, 10, 0));
+			Raise(canvas, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 30, 10, 0));
+			Assert.Equal(mouseQuits, !form.Visible);
+			if (form.Visible)
+			{
+				Raise(canvas, "OnKeyDown", new KeyEventArgs(Keys.A));
+				Assert.Equal(keyQuits, !form.Visible);
+			}
+			if (form.Visible)
+			{
+				Raise(canvas, "OnKeyDown", new KeyEventArgs(Keys.Escape));
+				Assert.False(form.Visible);
+			}
+			form.Dispose();
+		}
+	}
+}

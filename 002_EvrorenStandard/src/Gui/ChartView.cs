@@ -105,15 +105,15 @@ namespace Evroren.Standard.Gui
 				graphics.FillRectangle(brush, -2f, 0.5f - outerrad, 4f, outerrad - innerrad);
 			else
 			{
-				// The ring is the outer ellipse minus the inner one, so the middle stays unfilled
-				// and the background shows through.
+				// The ring is the outer ellipse minus the inner one (alternate fill of both), so the
+				// middle stays unfilled and the background shows through. A path, not a region:
+				// libgdiplus rasterises regions in chart units before the transform.
 				GraphicsPath pinnerelli = new GraphicsPath();
 				pinnerelli.AddEllipse(-innerrad, -innerrad, 2 * innerrad, 2 * innerrad);
 				GraphicsPath poutterelli = new GraphicsPath();
 				poutterelli.AddEllipse(-outerrad, -outerrad, 2 * outerrad, 2 * outerrad);
-				Region pring = new Region(poutterelli);
-				pring.Exclude(pinnerelli);
-				graphics.FillRegion(brush, pring);
+				poutterelli.AddPath(pinnerelli, false);
+				graphics.FillPath(brush, poutterelli);
 			}
 		}
 
