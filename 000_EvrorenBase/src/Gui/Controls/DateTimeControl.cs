@@ -147,7 +147,7 @@ namespace Evroren.Base.Gui
 		{
 			base.OnLayout(e);
 			Size client = ClientSize;
-			int bw = button.Visible ? Math.Min(28, client.Width) : 0;
+			int bw = Browser != null ? Math.Min(28, client.Width) : 0;
 			button.SetBounds(client.Width - bw, 0, bw, Math.Min(client.Height, Font.Height + 10));
 			label.SetBounds(0, 0, Math.Max(0, client.Width - bw - (bw > 0 ? 4 : 0)), client.Height);
 			// lines that do not fit are cut at the bottom, the first ones (zone, place) stay
