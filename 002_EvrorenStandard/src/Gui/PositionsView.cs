@@ -433,7 +433,7 @@ namespace Evroren.Standard.Gui
 
                 case PositionsViewColumn.House:
 				{
-					if (elem is IHousePosition)
+					if (elem is IHousePosition && ((IHousePosition)elem).HousePosition >= 1)
 						item.Text = Evroren.Standard.Astro.Element.HouseTypes[(int)((IHousePosition)elem).HousePosition].Symbol;
 					else
 						item.BackBrush = HoroscopeTableViewGlobals.Instance.DarkItemBrush;

@@ -34,6 +34,9 @@ namespace Evroren.Base.Gui
 		readonly PointF offset;
 		readonly Font refFont;
 		readonly float ascent, descent;
+		// where GraphicsPath.AddString puts the baseline below the path origin, in ems: the cell
+		// ascent for TrueType fonts, less for some Type 1 fonts under libgdiplus
+		readonly float pathBaseline;
 		readonly bool substituteSymbols;
 		readonly Dictionary<string, float> widths = new Dictionary<string, float>();
 		readonly Dictionary<string, GraphicsPath> paths = new Dictionary<string, GraphicsPath>();
@@ -72,6 +75,11 @@ namespace Evroren.Base.Gui
 			float em = family.GetEmHeight(style);
 			ascent = family.GetCellAscent(style) / em;
 			descent = family.GetCellDescent(style) / em;
+			using (GraphicsPath h = new GraphicsPath())
+			{
+				h.AddString("H", family, (int)style, RefSize, PointF.Empty, format);
+				pathBaseline = h.PointCount > 0 ? h.GetBounds().Bottom / RefSize : ascent;
+			}
 			// A missing symbol font loses its own glyphs (the moon phases sit on 'y'..'|'), so
 			// these are mapped to Unicode shapes.
 			substituteSymbols = !string.Equals(family.Name, familyName, StringComparison.OrdinalIgnoreCase)
@@ -118,7 +126,7 @@ namespace Evroren.Base.Gui
 					using (GraphicsPath glyphs = (GraphicsPath)f.GetPath(run.Text).Clone())
 					using (Matrix m = new Matrix(k, 0, 0, k,
 						left + run.X + f.offset.X * run.Em,
-						baseline - f.ascent * run.Em + f.offset.Y * run.Em))
+						baseline - f.pathBaseline * run.Em + f.offset.Y * run.Em))
 					{
 						if (glyphs.PointCount == 0)
 							continue;

@@ -84,6 +84,14 @@ namespace Evroren.Base.Gui
 		public void Draw(Graphics g, HoroscopeViewDrawMode mode)
 		{
 			Prepare();
+			// The gaps between cells show the table's colour, also when drawn over another view.
+			using (SolidBrush back = new SolidBrush(BackColor))
+				foreach (TableItem item in items)
+				{
+					Rectangle c = item.CellRect;
+					g.FillRectangle(back, (c.Left - used.Left) * CellSize.Width, (c.Top - used.Top) * CellSize.Height,
+						c.Width * CellSize.Width, c.Height * CellSize.Height);
+				}
 			List<TableItem> lit = hover != null ? hover.AutoHighlightItems : null;
 			foreach (TableItem item in items)
 			{
