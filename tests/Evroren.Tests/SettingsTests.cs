@@ -121,7 +121,7 @@ namespace Evroren.Tests
 				Assert.Equal(ChartHoroscopeComponent.RAMC, items.OfType<ChartHoroscopeData>().Single().Component);
 				ChartImage image = items.OfType<ChartImage>().Single();
 				Assert.Equal(new Size(64, 64), ((Image)Call(image, "GetImage", new object[] { null })).Size);
-				Assert.Contains("PositionsView", items.OfType<ChartEmbeddedView>().Single().ViewType);
+				Assert.Equal(new[] { "PositionsView", "RelationsView" }, items.OfType<ChartEmbeddedView>().Select(v => v.ViewType.Split('/')[0]));
 
 				Options.Look.ActivePreset = "Standard";
 				Assert.DoesNotContain(ChartLook.Normal.Items, i => i.GetType().Assembly == typeof(MainForm).Assembly);
