@@ -566,7 +566,9 @@ namespace DradaVan
 
         private void bHelp_Click(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start(DradaVan.Properties.Resources.HelpUrl);
+            try { System.Diagnostics.Process.Start(DradaVan.Properties.Resources.HelpUrl); }
+            // Mono's shell execute does not hand a URL on to the desktop's opener.
+            catch (Win32Exception) { System.Diagnostics.Process.Start("xdg-open", DradaVan.Properties.Resources.HelpUrl); }
         }
 	}
 }
