@@ -27,7 +27,6 @@ namespace Evroren.Base.Gui
 		static readonly StringFormat format;
 		static readonly DisplayFont plain;
 
-		readonly char id;
 		readonly FontFamily family;
 		readonly FontStyle style;
 		readonly float scale;
@@ -59,7 +58,6 @@ namespace Evroren.Base.Gui
 		public DisplayFont(char id, string familyName, FontStyle style, float scale, PointF offset)
 			: this(familyName, style, scale, offset)
 		{
-			this.id = id;
 			fonts[id] = this;
 		}
 
@@ -84,19 +82,6 @@ namespace Evroren.Base.Gui
 			// these are mapped to Unicode shapes.
 			substituteSymbols = !string.Equals(family.Name, familyName, StringComparison.OrdinalIgnoreCase)
 				&& familyName.IndexOf("Symbol", StringComparison.OrdinalIgnoreCase) >= 0;
-		}
-
-		public char Id { get { return id; } }
-		public FontFamily Family { get { return family; } }
-		public FontStyle Style { get { return style; } }
-		public float Scale { get { return scale; } }
-		public PointF Offset { get { return offset; } }
-
-		/// <summary>The font registered under <paramref name="id"/>, or null.</summary>
-		public static DisplayFont GetFont(char id)
-		{
-			DisplayFont font;
-			return fonts.TryGetValue(id, out font) ? font : null;
 		}
 
 		/// <summary>

@@ -3,21 +3,15 @@ using System.Collections.Generic;
 namespace Evroren.Base.Gui
 {
 	/// <summary>
-	/// A printable page layout: views placed on a page. The registry of all pages.
+	/// A printable page layout: views placed on a page.
 	/// </summary>
 	public class PrintPage
 	{
-		static readonly List<PrintPage> pages = new List<PrintPage>();
-
 		public PrintPage(string name, string displayName)
 		{
 			Name = name;
 			DisplayName = displayName;
-			pages.Add(this);
 		}
-
-		/// <summary>All registered pages, in registration order.</summary>
-		public static IEnumerable<PrintPage> Pages { get { return pages.AsReadOnly(); } }
 
 		public string Name { get; }
 		public string DisplayName { get; }
