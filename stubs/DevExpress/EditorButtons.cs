@@ -1,5 +1,5 @@
 // Stands for DevExpress.XtraEditors.Controls: EditorButton, EditorButtonCollection, ButtonPredefines,
-// TextEditStyles, BorderStyles, ButtonPressedEventHandler/Args. A small stand-in over WinForms:
+// TextEditStyles, BorderStyles, ButtonPressedEventHandler/Args, and the change-notifying collection behind the item lists. A small stand-in over WinForms:
 // editor buttons become WinForms buttons (ButtonEdit), or are the combo box's own drop-down arrow (ComboBoxEdit).
 using System;
 using System.Collections.Generic;
@@ -45,26 +45,31 @@ namespace DevExpress.XtraEditors.Controls
 		}
 	}
 
-	public class EditorButtonCollection : Collection<EditorButton>
+	/// <summary>A collection that tells its owner of every change (the editors' item and button lists).</summary>
+	public class ChangeNotifyingCollection<T> : Collection<T>
 	{
 		internal event EventHandler Changed;
 
-		public void AddRange(EditorButton[] buttons)
+		public void AddRange(T[] items)
 		{
-			foreach (EditorButton b in buttons)
-				Items.Add(b);
+			foreach (T i in items)
+				Items.Add(i);
 			OnChanged();
 		}
 
-		protected override void InsertItem(int index, EditorButton item) { base.InsertItem(index, item); OnChanged(); }
+		protected override void InsertItem(int index, T item) { base.InsertItem(index, item); OnChanged(); }
 		protected override void RemoveItem(int index) { base.RemoveItem(index); OnChanged(); }
-		protected override void SetItem(int index, EditorButton item) { base.SetItem(index, item); OnChanged(); }
+		protected override void SetItem(int index, T item) { base.SetItem(index, item); OnChanged(); }
 		protected override void ClearItems() { base.ClearItems(); OnChanged(); }
 
 		void OnChanged()
 		{
 			Changed?.Invoke(this, EventArgs.Empty);
 		}
+	}
+
+	public class EditorButtonCollection : ChangeNotifyingCollection<EditorButton>
+	{
 	}
 
 	public delegate void ButtonPressedEventHandler(object sender, ButtonPressedEventArgs e);

@@ -22,26 +22,8 @@ namespace DevExpress.XtraEditors.Controls
 		public string Description { get; set; }
 	}
 
-	public class RadioGroupItemCollection : Collection<RadioGroupItem>
+	public class RadioGroupItemCollection : ChangeNotifyingCollection<RadioGroupItem>
 	{
-		internal event EventHandler Changed;
-
-		public void AddRange(RadioGroupItem[] items)
-		{
-			foreach (RadioGroupItem i in items)
-				Items.Add(i);
-			OnChanged();
-		}
-
-		protected override void InsertItem(int index, RadioGroupItem item) { base.InsertItem(index, item); OnChanged(); }
-		protected override void RemoveItem(int index) { base.RemoveItem(index); OnChanged(); }
-		protected override void SetItem(int index, RadioGroupItem item) { base.SetItem(index, item); OnChanged(); }
-		protected override void ClearItems() { base.ClearItems(); OnChanged(); }
-
-		void OnChanged()
-		{
-			Changed?.Invoke(this, EventArgs.Empty);
-		}
 	}
 }
 
