@@ -286,7 +286,7 @@ namespace Evroren.Standard {
 			DignityGlobals.Instance.SetDignity("Planet/Venus,Power,Sign/Aquarius");
 			DignityGlobals.Instance.SetDignity("Planet/Mars,Dignity,Sign/Aries");
 			DignityGlobals.Instance.SetDignity("Planet/Mars,Dignity,Sign/Scorpio");
-			DignityGlobals.Instance.SetDignity("Planet/Mars,Detriment,Sign/Virgo");
+			DignityGlobals.Instance.SetDignity("Planet/Mars,Detriment,Sign/Libra");
 			DignityGlobals.Instance.SetDignity("Planet/Mars,Detriment,Sign/Taurus");
 			DignityGlobals.Instance.SetDignity("Planet/Mars,Exaltation,Sign/Capricorn");
 			DignityGlobals.Instance.SetDignity("Planet/Mars,Fall,Sign/Cancer");

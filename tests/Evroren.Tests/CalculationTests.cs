@@ -223,6 +223,15 @@ public class CalculationTests
 		CustomPlanet cp = Assert.IsType<CustomPlanet>(CustomElement.CreateBasic(El(a, "Planet/Sun"), a));
 		cp.Longitude = 130;
 		Assert.Equal("Dignity", cp.Dignity.Name); // Sun in Leo
+		// Mars is in detriment opposite its domiciles: in Libra (Aries), not in Virgo.
+		Func<double, Dignity> mars = lon =>
+		{
+			CustomPlanet p = (CustomPlanet)CustomElement.CreateBasic(El(a, "Planet/Mars"), a);
+			p.Longitude = lon;
+			return p.Dignity;
+		};
+		Assert.Equal("Detriment", mars(190).Name);
+		Assert.Null(mars(160));
 		Same(Swe.swe_house_pos(SE.GetHouseCalc(a).RAMC, 47.5, SE.GetBaseCalc(a).Obliquity, 'P', new[] { 130.0, 0, 0 }), cp.HousePosition);
 	}
 }

@@ -243,6 +243,30 @@ namespace Evroren.Tests
 		}
 
 		[Fact]
+		public void CalculationOptionsSaveWhenNoDignityIsSetOrLookedUp()
+		{
+			TestProgram.Start();
+			Options calc = Options.Calculation;
+			string old = calc.ActivePreset, all = Path.Combine(calc.PresetDirectory, "settings-test-all.xml");
+			string none = Path.Combine(calc.PresetDirectory, "settings-test-none.xml");
+			calc.Save("settings-test-all");
+			try
+			{
+				Evroren.Standard.Astro.DignityGlobals.Instance.ClearDignities();   // as a load that held no dignities leaves it
+				calc.Save("settings-test-none");
+				Assert.DoesNotContain("<dignity>", File.ReadAllText(none));
+				Assert.Contains("<dignity>", File.ReadAllText(all));
+			}
+			finally
+			{
+				calc.ActivePreset = "settings-test-all";
+				calc.ActivePreset = old;
+				File.Delete(all);
+				File.Delete(none);
+			}
+		}
+
+		[Fact]
 		public void TaggedReaderRejectsMissingFilesAndForeignCountryFiles()
 		{
 			TestProgram.Start();

@@ -78,6 +78,8 @@ namespace Evroren.Tests
 				direct |= !r;
 			}
 			Assert.True(retro && direct);   // Saturn to Pluto retrograde, the Sun direct
+			// A longitude that rounds up to 360° is shown as 0° Aries.
+			Assert.Equal(Angle.ToEclLongitudeSymbolString(0), Angle.ToEclLongitudeSymbolString(359.99999));
 
 			// A new time refills the table; an option rebuilds it.
 			ElementType sun = ElementType.GetType("Planet/Sun");

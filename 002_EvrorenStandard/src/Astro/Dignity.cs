@@ -80,9 +80,9 @@ namespace Evroren.Standard.Astro
 		{
 			foreach(ElementType elem in ElementType.Types)
 			{
-				// This assumes the table was created by an earlier SetDignity or GetDignity; Save
-				// does not create it.
-				Dignity[] digs=dignities[elem.TypeIndex];
+				// The table may not exist yet (cleared by a load that held no dignities), so it is
+				// validated as GetDignity does.
+				Dignity[] digs=ValidateDignities(elem, false);
 				if(digs==null) continue;
 				for(int sign=1; sign<=12; sign++)
 				{

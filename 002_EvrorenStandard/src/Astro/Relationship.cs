@@ -106,6 +106,7 @@ namespace Evroren.Standard.Astro
 					}
 				}
 			}
+			else displayName=dispname;
 			if(symbol!=null) Symbol=symbol;
 			// When no symbol is found, the fallback is "@B" followed by the first three or fewer
 			// letters of the name.
@@ -275,11 +276,15 @@ namespace Evroren.Standard.Astro
 				// Solid mode encodes the strength as alpha, scaling the aspect color's opacity.
 				pen=new System.Drawing.Pen(Color.FromArgb((int)(strength*Type.Color.A), Type.Color.R, Type.Color.G, Type.Color.B), chrels.LineWidth);
 			}
+			System.Drawing.Pen made=pen;
 			pen=Evroren.Base.Mat.Pen.Prepare(pen, forpaper);
+			// Pen.Prepare may give a copy or null instead; the pen made above is then disposed here.
+			if(pen!=made) made.Dispose();
 			// Pen.Prepare may return null, and then no line is drawn.
 			if(pen==null) return;
 			view.DrawLine(pen, (float)((IGeocentric)ElementA).Longitude, chrels.OuterRadius,
 				(float)((IGeocentric)ElementB).Longitude, chrels.OuterRadius);
+			pen.Dispose();
 		}
 	}
 }

@@ -72,8 +72,8 @@ namespace Evroren.Standard.Gui
 		{
 			angle.Degrees = degs + Angle.HalfSecond;
 			// Degree / 30 picks the sign and SignTypes starts at 1; e.g. 45° gives sign 2 at 15°.
-			// This needs degrees in the range 0 to 360.
-			return string.Format(strings.EclLongitudeSymbolFormat, angle.Degree % 30, angle.Minute, (int)angle.Second, Standard.Astro.Element.SignTypes[1 + angle.Degree / 30].Symbol);
+			// This needs degrees in the range 0 to 360; a value that rounds up to 360 is 0° Aries.
+			return string.Format(strings.EclLongitudeSymbolFormat, angle.Degree % 30, angle.Minute, (int)angle.Second, Standard.Astro.Element.SignTypes[1 + angle.Degree % 360 / 30].Symbol);
 		}
 
 		/// <summary>
@@ -112,6 +112,7 @@ namespace Evroren.Standard.Gui
 			{
 				int sec = (int)angle.Second;
 				int subsec = (int)((angle.Second - sec) * 1000 + 0.5);
+				if (subsec == 1000) { sec++; subsec = 0; }
 
 				return string.Format(strings.SmallDiameterSymbolFormat, sec, subsec);
 			}
@@ -135,6 +136,7 @@ namespace Evroren.Standard.Gui
 			int iwhole = (int)degs;
 			// Thousandths are rounded by hand, e.g. 1.2346" gives 1 and 235.
 			int isubsec = (int)((degs - iwhole) * 1000 + 0.5); //printf's rounding causes problems with three-digit number otherwise
+			if (isubsec == 1000) { iwhole++; isubsec = 0; }
 
 			return string.Format(strings.SecondsSymbolFormat, iwhole, isubsec, neg ? "-" : "+");
 		}

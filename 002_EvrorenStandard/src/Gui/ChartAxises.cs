@@ -84,6 +84,7 @@ namespace Evroren.Standard.Gui {
 					view.DrawRadialLine(pen, longitude, InnerRadius, OuterRadius);
 				}
 			}
+			brush.Dispose();
 		}
 	}
 }

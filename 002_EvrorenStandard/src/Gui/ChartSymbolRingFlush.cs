@@ -166,6 +166,10 @@ namespace Evroren.Standard.Gui
                 if (selem.OuterSymbol != null)
                     view.DrawSymbol(selem.OuterSymbol, symbbrush, symcenterangle, sring.OuterSymbolCenterRadius, sring.OuterSymbolScale * selem.SymbolScale, outlinepen);
 
+                // Only an outline pen made above is disposed, not the ring's own.
+                if (outlinepen != null && outlinepen != sring.SymbolOutlinePen)
+                    outlinepen.Dispose();
+
                 // Pointer
                 bool innerpointer = (sring.InnerPointer && (selem.InnerPointer || !sring.OuterPointer));
                 // If the ring allows only one pointer side, every element uses it; if it allows
@@ -181,6 +185,8 @@ namespace Evroren.Standard.Gui
 
                     if (outerpointer)
                         view.DrawLine(pen, symcenterangle, sring.SymbolCenterRadius + pointerlengs[i], selem.Angle, sring.OuterRadius);
+
+                    pen.Dispose();
                 }
 
                 i++;

@@ -114,6 +114,8 @@ namespace Evroren.Standard.Gui
 				poutterelli.AddEllipse(-outerrad, -outerrad, 2 * outerrad, 2 * outerrad);
 				poutterelli.AddPath(pinnerelli, false);
 				graphics.FillPath(brush, poutterelli);
+				pinnerelli.Dispose();
+				poutterelli.Dispose();
 			}
 		}
 
