@@ -92,6 +92,9 @@ namespace Evroren.Tests
 			File.WriteAllText(Path.Combine(dir, "other.hrs"), "<?xml version=\"1.0\"?><Other><Birth Name=\"x\"/></Other>");
 			WriteHrs(more, "b.hrs", "Second folder", "Year=\"2000\" Month=\"1\" Day=\"1\"", "Hour=\"0\" Minute=\"0\"",
 				"Degree=\"0\" Negative=\"false\"", "Degree=\"0\" Negative=\"false\"");
+			// The same chart name in the only .hor file of the folder: first of its pattern too.
+			WriteHrs(more, "b.hor", "Second folder", "Year=\"2001\" Month=\"1\" Day=\"1\"", "Hour=\"0\" Minute=\"0\"",
+				"Degree=\"0\" Negative=\"false\"", "Degree=\"0\" Negative=\"false\"");
 
 			hb.BrowseDirectory = dir;
 			List<string[]> rows = null, moreRows = null;
@@ -124,7 +127,7 @@ namespace Evroren.Tests
 
 			// The folder button picked the other folder and the table was built again for it.
 			Assert.Equal(more, hb.BrowseDirectory);
-			Assert.Equal("@1Second folder", moreRows[1][0]);
+			Assert.Equal(new[] { "@1Second folder", "@1Second folder" }, moreRows.Skip(1).Select(r => r[0]));
 		}
 
 		[Fact]

@@ -212,18 +212,34 @@ namespace Evroren.Tests
 				Assert.Equal("GMT", birth.TimeDesc.Zone.Code);   // the base zone of the place's group
 
 				string picked = null;
+				int left = -1;
 				r = Drive(form, () => Birth.PlaceDatabase.ShowPlaceBrowser(birth), () =>
 				{
 					Get<TextBox>(form, "eCountries").Text = "japan";
 					Get<TextBox>(form, "ePlaces").Text = "tok";
 					picked = birth.PlaceName + " " + birth.TimeDesc.Zone.Code + " " + birth.TimeDesc.ZoneHour;
+					// A country filter that matches nothing leaves no places or zones of the last country.
+					Get<TextBox>(form, "eCountries").Text = "zz";
+					left = Get<ListBox>(form, "lbPlaces").Items.Count + Get<ListBox>(form, "lbTimeZones").Items.Count;
 					Click(form, "bCancel");
 				});
 				Assert.Equal(DialogResult.Cancel, r);
 				Assert.Equal("Tokyo, JP JST 9", picked);
+				Assert.Equal(0, left);
 				Assert.Equal("London, GB", birth.PlaceName);
 				Assert.Equal(51.5, birth.Location.Latitude.Degrees, 9);
 				Assert.Equal("GMT", birth.TimeDesc.Zone.Code);
+
+				// A birth without a named zone (as a UT chart loads) takes the place and no zone.
+				Birth bare = new Birth();
+				r = Drive(form, () => Birth.PlaceDatabase.ShowPlaceBrowser(bare), () =>
+				{
+					Get<TextBox>(form, "eCountries").Text = "japan";
+					Get<TextBox>(form, "ePlaces").Text = "tok";
+					Click(form, "bOK");
+				});
+				Assert.Equal("Tokyo, JP", bare.PlaceName);
+				Assert.Null(bare.TimeDesc.Zone);
 			}
 			finally { form.TimeZoneSelectionEnabled = zones; }
 		}

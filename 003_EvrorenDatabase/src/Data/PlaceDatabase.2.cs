@@ -79,15 +79,20 @@ namespace Evroren.Database.Data
       // This must be set before Load, which builds its file paths from it.
       dataDirectory = Config.DataDirectory + "\\places";
 
-      // The current status message is saved here and restored after loading. If Load throws, the
-      // pop is skipped.
+      // The current status message is saved here and restored after loading, also when Load
+      // throws.
       Status.Instance.PushMessage();
       Status.Instance.Message = Resources.Status_LoadingPlaceDatabase;
 
       instance = new PlaceDatabase();
-      instance.Load();
-
-      Status.Instance.PopMessage();
+      try
+      {
+        instance.Load();
+      }
+      finally
+      {
+        Status.Instance.PopMessage();
+      }
 
       // Birth only receives the database after it has fully loaded.
       Birth.PlaceDatabase = instance;

@@ -66,6 +66,7 @@ namespace Evroren.Database.Gui {
             get { return useDignityColors; }
             set {
                 useDignityColors = value;
+                tableValid = false;
                 Options.Display.OnDataChanged();
             }
         }
@@ -141,15 +142,15 @@ namespace Evroren.Database.Gui {
         private void AddBirths(string pattern) {
             int ctr = 0;
             bool write_new;
-            // The counter restarts at zero for each pattern, so a .hrs and a .hor chart can share
-            // a key such as "Name0"; that Add throws and the second chart is dropped by the catch.
+            // The counter restarts at zero for each pattern, so the pattern goes into the key too:
+            // a .hrs and a .hor chart never share a key such as "Name0".
             foreach (string file in Directory.GetFiles(BrowseDirectory, pattern)) {
                 try {
                     Birth b = Birth.Load(file, out write_new);
-                    // The counter suffix keeps keys unique when several files hold the same chart
-                    // name, so SortedDictionary.Add never throws on duplicates; rows still sort by
-                    // name first.
-                    births.Add(b.Name + ctr, b);
+                    // The pattern and counter suffix keep keys unique when several files hold the
+                    // same chart name, or a name ends in digits ("Name1" + 1 against "Name" + 11), so
+                    // SortedDictionary.Add never throws on duplicates; rows still sort by name first.
+                    births.Add(b.Name + pattern + ctr, b);
                 } catch (Exception) {
                 }
                 // The counter advances even for files that fail to load, so numbering follows the

@@ -378,12 +378,14 @@ namespace Evroren.Database.Gui
 			}
 
 			// SelectedIndex is first reset while muted. It is then set after the flag is cleared,
-			// so the handler fires once and cascades into SelectedCountry and FillPlaces.
+			// so the handler fires once and cascades into SelectedCountry and FillPlaces. With no
+			// preferred country the index does not change, so the country is cleared here.
 			lbCountries.SelectedIndex = -1;
 			lbCountries.EndUpdate();
 
 			ignore_lbCountries_SelectedIndexChanged = false;
 			lbCountries.SelectedIndex = prefIndex;
+			if (prefIndex < 0) SelectedCountry = null;
 		}
 
 		/// <summary>
@@ -433,12 +435,14 @@ namespace Evroren.Database.Gui
 
 			ignore_lbPlaces_SelectedIndexChanged = false;
 			lbPlaces.SelectedIndex = prefIndex;
+			// With no preferred place the handler does not fire, so the place is cleared here.
+			if (prefIndex < 0) SelectedPlace = null;
 		}
 
 		/// <summary>
 		/// Lists every member of the selected place's time-zone group. Preference goes first to the
 		/// birth's current zone, then, outside the initial fill, to the first zone of the same
-		/// Type. When zone selection is disabled, prefIndex stays -1.
+		/// Type. When zone selection is disabled, or the birth has no zone, prefIndex stays -1.
 		/// </summary>
 		private void FillTimeZones()
 		{
@@ -462,7 +466,7 @@ namespace Evroren.Database.Gui
 					{
 						prefIndex = index;
 
-					} else if (!initial_FillTimeZones && prefIndex < 0 && timeZone.Type == ((Database.Data.TimeZone)birth.TimeDesc.Zone).Type)
+					} else if (!initial_FillTimeZones && prefIndex < 0 && birth.TimeDesc.Zone != null && timeZone.Type == ((Database.Data.TimeZone)birth.TimeDesc.Zone).Type)
 					{
 						prefIndex = index;
 					}
