@@ -121,9 +121,11 @@ namespace DradaVan
 			get { return imagePath; }
 			set
 			{
-				// Setting the path always drops the old bitmap first, so a path that fails to load
-				// leaves no image.
+				// Setting the path always disposes and drops the old bitmap first, so a path that
+				// fails to load leaves no image.
 				imagePath = value;
+				if (image != null)
+					image.Dispose();
 				image = null;
 				string dir = Options.Look.PresetDirectory + "\\images\\";
 				// A copy under the current language folder wins; any load failure is swallowed and

@@ -481,6 +481,16 @@ namespace DradaVan
             this.rgTimeZone.SelectedIndex = (MainForm.Instance.UseSystemTimeZone) ? 0 : 1;
             this.eTimeDesc.Enabled = !MainForm.Instance.UseSystemTimeZone;
             this.eLocation.DataObject = horo.Birth;
+            // The horoscope and the view types outlive the dialog, so what follows them lets go of
+            // them when the dialog closes.
+            this.FormClosed += delegate
+            {
+                horo.Birth.TimeDesc.DataChanged -= new DataChangedHandler(TimeDescDataChanged);
+                this.eTimeDesc.DataObject = this.eLocation.DataObject = null;
+                this.chartElements.EntityTypeList = this.chartRelatedElements.EntityTypeList = this.chartRelationships.EntityTypeList = null;
+                this.positionsElements.EntityTypeList = this.aspectsElements.EntityTypeList = this.aspectsAspects.EntityTypeList = null;
+                this.chartView.Release();
+            };
 
             // From here on, any selection change in the dialog is applied immediately to the
             // global settings, not deferred until OK is pressed.

@@ -42,6 +42,13 @@ namespace Evroren.Base.Gui
 			set { Replace(ref horoscopeC, value); }
 		}
 
+		/// <summary>Lets go of the view's type and horoscopes, for a view whose window has closed.</summary>
+		public void Release()
+		{
+			type.DataChanged -= TypeDataChanged;
+			Horoscope = HoroscopeB = HoroscopeC = null;
+		}
+
 		/// <summary>The control that shows the view.</summary>
 		public abstract Control Control { get; }
 
