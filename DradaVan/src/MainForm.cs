@@ -231,7 +231,7 @@ namespace DradaVan
 			horo.Birth.Time.Minute = now.Minute;
 			if (useSystemTimeZone)
 			{
-				horo.Birth.TimeDesc.Kind = TimeKind.Ut;
+				horo.Birth.TimeDesc.Kind = TimeKind.ZoneTime;
 				// Hours and minutes carry the offset's sign, so the sign goes into ZoneWest and
 				// both parts are stored positive; e.g. -3:30 gives ZoneWest true, 3 h 30 min.
 				horo.Birth.TimeDesc.ZoneWest = utcOffset.Ticks < 0;

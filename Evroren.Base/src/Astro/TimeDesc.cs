@@ -15,6 +15,8 @@ namespace Evroren.Base.Astro
 		LocalMeanTime = 1,
 		/// <summary>Clock time at the zone offset given by ZoneWest, ZoneHour and ZoneMinute.</summary>
 		ZoneTime = 2,
+		// Second names of the same kinds: saved files may hold them, as Mono's Enum.ToString
+		// writes these names for the shared values.
 		Ut = ZoneTime,
 		UT = ZoneTime,
 		Local = LocalMeanTime,

@@ -24,10 +24,10 @@ namespace Evroren.Database.Data {
 
 		public void SetTimeDesc (TimeDesc desc) {
 			desc.Zone = this;
-			// Mean solar time zones set only Zone and Kind Local and leave the offset fields as
-			// they were.
-			desc.Kind = Delta < -9000 ? TimeKind.Local : TimeKind.UT;
-			if (desc.Kind == TimeKind.UT) {
+			// Mean solar time zones set only Zone and Kind LocalMeanTime and leave the offset
+			// fields as they were.
+			desc.Kind = Delta < -9000 ? TimeKind.LocalMeanTime : TimeKind.ZoneTime;
+			if (desc.Kind == TimeKind.ZoneTime) {
 				desc.ZoneWest = Delta < 0;
 				desc.ZoneHour = Math.Abs (Delta) / 100;
 				desc.ZoneMinute = Math.Abs (Delta) % 100;

@@ -33,8 +33,8 @@ namespace Evroren.Standard.Gui {
 			ChartView view
 			) {
 			base.Draw(view);
-			bool on = (view.DrawMode == HoroscopeViewDrawMode.On);
-			System.Drawing.Pen pen = Evroren.Base.Mat.Pen.Prepare(AxisPen, !on);
+			bool forscreen = (view.DrawMode == HoroscopeViewDrawMode.ForScreen);
+			System.Drawing.Pen pen = Evroren.Base.Mat.Pen.Prepare(AxisPen, !forscreen);
 			if (pen == null) { return; }
 			// arrowhead
 			Brush brush = new SolidBrush(pen.Color);

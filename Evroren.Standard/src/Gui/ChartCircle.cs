@@ -12,10 +12,10 @@ namespace Evroren.Standard.Gui
 
 		public override void Draw(ChartView view)
 		{
-			bool brighten = (view.DrawMode == HoroscopeViewDrawMode.Normal);
+			bool forscreen = (view.DrawMode == HoroscopeViewDrawMode.ForScreen);
 			// Prepare is given the inverse of the mode, and a null pen means the circle is
 			// skipped.
-			Pen pen = Evroren.Base.Mat.Pen.Prepare(Pen, !brighten);
+			Pen pen = Evroren.Base.Mat.Pen.Prepare(Pen, !forscreen);
 
 			if (pen != null)
 				view.DrawCircle(pen, Radius);

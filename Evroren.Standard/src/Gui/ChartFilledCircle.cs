@@ -12,10 +12,10 @@ namespace Evroren.Standard.Gui
 
 		public override void Draw(ChartView view)
 		{
-			// Filled circles are drawn only in Normal mode and never otherwise.
-			bool brighten = (view.DrawMode == HoroscopeViewDrawMode.Normal);
+			// Filled circles are drawn only on screen and never otherwise.
+			bool forscreen = (view.DrawMode == HoroscopeViewDrawMode.ForScreen);
 
-			if (brighten && Brush != null)
+			if (forscreen && Brush != null)
 				view.FillCircle(Brush, Radius);
 		}
 	}

@@ -31,8 +31,8 @@ namespace Evroren.Standard.Gui {
 			// Rings are drawn only for the house elements the chart type includes; a house not
 			// included still gets its separator line when it follows an included one.
 			base.Draw(view);
-			bool on = (view.DrawMode == HoroscopeViewDrawMode.On);
-			System.Drawing.Pen pen = Evroren.Base.Mat.Pen.Prepare(SeparatorPen, !on);
+			bool forscreen = (view.DrawMode == HoroscopeViewDrawMode.ForScreen);
+			System.Drawing.Pen pen = Evroren.Base.Mat.Pen.Prepare(SeparatorPen, !forscreen);
 
 			// Houses run 1 to 12; house 12 takes house 1 as its next, so the last sector closes
 			// the circle.
@@ -64,7 +64,7 @@ namespace Evroren.Standard.Gui {
 						// The symbol sits at the angular midpoint of the house, e.g. cusps 350 and
 						// 20 give 5 through Angle.Lerp rather than 185 from a plain average.
 						view.DrawSymbol(curatt.Type.Symbol,
-							(on ? SymbolBrush : System.Drawing.Brushes.Black),
+							(forscreen ? SymbolBrush : System.Drawing.Brushes.Black),
 							(float)Evroren.Base.Mat.Angle.Lerp(longitude, nextlongitude, 0.5), SymbolCenterRadius,
 							SymbolScale, null);
 					}

@@ -47,8 +47,8 @@ namespace Evroren.Standard.Gui
 
 			// Only when painting on screen are the pens used as given; other draw modes get pens
 			// changed by Prepare.
-			bool cpselectsoutlinecolor = view.DrawMode == Base.Gui.HoroscopeViewDrawMode.None; // for outline drawing, just plain outline
-			Pen psmall = Evroren.Base.Mat.Pen.Prepare(SmallTickPen, !cpselectsoutlinecolor), pmedium = Evroren.Base.Mat.Pen.Prepare(MediumTickPen, !cpselectsoutlinecolor), plarge = Evroren.Base.Mat.Pen.Prepare(LargeTickPen, !cpselectsoutlinecolor);
+			bool forscreen = view.DrawMode == Base.Gui.HoroscopeViewDrawMode.ForScreen;
+			Pen psmall = Evroren.Base.Mat.Pen.Prepare(SmallTickPen, !forscreen), pmedium = Evroren.Base.Mat.Pen.Prepare(MediumTickPen, !forscreen), plarge = Evroren.Base.Mat.Pen.Prepare(LargeTickPen, !forscreen);
 
 			// One pass over all 360 degrees; a multiple of 10 is a large tick first, then a
 			// multiple of 5 is medium.

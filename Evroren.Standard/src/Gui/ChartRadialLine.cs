@@ -14,9 +14,9 @@ namespace Evroren.Standard.Gui
 
 		public override void Draw(ChartView view)
 		{
-			bool brighten = (view.DrawMode == HoroscopeViewDrawMode.Normal);
+			bool forscreen = (view.DrawMode == HoroscopeViewDrawMode.ForScreen);
 			// Same rule as ChartCircle: a null pen from Prepare skips the line.
-			Pen pen = Evroren.Base.Mat.Pen.Prepare(Pen, !brighten);
+			Pen pen = Evroren.Base.Mat.Pen.Prepare(Pen, !forscreen);
 
 			if (pen != null)
 				view.DrawRadialLine(pen, Angle, Radius0, Radius1);

@@ -111,7 +111,7 @@ namespace Evroren.Standard.Gui
             Evroren.Base.Mat.Arrange.ArrangeItems(arrangeditems, !view.Type.Linear);
 
             // Draw
-            bool color = (view.DrawMode == HoroscopeViewDrawMode.Overall);
+            bool color = (view.DrawMode == HoroscopeViewDrawMode.ForScreen);
             bool bnw = (view.DrawMode == HoroscopeViewDrawMode.BlackAndWhite);
 
             i = 0;

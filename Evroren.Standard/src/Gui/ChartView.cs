@@ -338,7 +338,7 @@ namespace Evroren.Standard.Gui
 			e.Graphics.ScaleTransform(rad, rad);
 			chartTransform = e.Graphics.Transform;
 
-			InternalDraw(e.Graphics, Base.Gui.HoroscopeViewDrawMode.None);
+			InternalDraw(e.Graphics, Base.Gui.HoroscopeViewDrawMode.ForScreen);
 		}
 
 		/// <summary>

@@ -34,7 +34,7 @@ namespace Evroren.Standard.Gui
     {
       base.Draw(view);
 
-			bool isPaint = view.DrawMode == Base.Gui.HoroscopeViewDrawMode.None;
+			bool isPaint = view.DrawMode == Base.Gui.HoroscopeViewDrawMode.ForScreen;
 			// In draw modes other than painting, Prepare may change the separator, and symbols are
 			// drawn in black.
 			Pen separatorPenLoc = Evroren.Base.Mat.Pen.Prepare(this.SeparatorPen, !isPaint);

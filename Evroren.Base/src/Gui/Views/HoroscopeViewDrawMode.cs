@@ -1,16 +1,12 @@
 namespace Evroren.Base.Gui
 {
 	/// <summary>
-	/// How a view draws. Screen painting passes one value, which the chart items test under the
-	/// names None, ForScreen, On, Normal and Overall, so these share 0; the printing modes differ.
+	/// How a view draws: on screen, or for printing.
 	/// </summary>
 	public enum HoroscopeViewDrawMode
 	{
-		None = 0,
+		/// <summary>Screen painting: fills, colours and pens as the look sets them.</summary>
 		ForScreen = 0,
-		On = 0,
-		Normal = 0,
-		Overall = 0,
 		/// <summary>Printing: pens and fills prepared for paper.</summary>
 		ForPaper = 1,
 		/// <summary>Printing in black only.</summary>

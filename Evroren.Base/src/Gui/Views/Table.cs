@@ -74,7 +74,7 @@ namespace Evroren.Base.Gui
 		/// <summary>Draws the table at the origin of <paramref name="g"/>, in its pixels.</summary>
 		public void Draw(Graphics g)
 		{
-			Draw(g, HoroscopeViewDrawMode.None);
+			Draw(g, HoroscopeViewDrawMode.ForScreen);
 		}
 
 		/// <summary>
@@ -106,7 +106,7 @@ namespace Evroren.Base.Gui
 					continue;
 
 				Brush brush = item.TextBrush;
-				if (brush == null || (mode != HoroscopeViewDrawMode.None && item.TextBlackable))
+				if (brush == null || (mode != HoroscopeViewDrawMode.ForScreen && item.TextBlackable))
 					brush = Brushes.Black;
 				float pad = 0.25f * CellSize.Width;
 				float x = item.HAlignment == StringAlignment.Near ? r.Left + pad
