@@ -522,7 +522,7 @@ namespace DradaVan
 
         private void TimeDescDataChanged(object sender)
         { // Birth Time/Date has changed:
-            this.lTimeZone.Text = MainForm.Instance.Birth.TimeDesc.ZoneDislayName;
+            this.lTimeZone.Text = MainForm.Instance.Birth.TimeDesc.ZoneDisplayName;
         }
         /// <summary>
         /// Scales the preview by its shorter side against a reference screen size. For example, a

@@ -458,27 +458,27 @@ namespace Evroren.Standard {
 			graphsView.Elements.AddType("House/11");
 			graphsView.Elements.AddType("House/12");
 			graphsView.Relationships.AddCategory("Aspect");
-			ChartViewType chartView = new ChartViewType("04AED06F-053E-42a9-9E56-DCEA0034F4AE", Evroren.Standard.Properties.Resources.View_Synastry, Evroren.Standard.Properties.Resources.Icon_Chart);
+			ChartViewType synastryView = new ChartViewType("04AED06F-053E-42a9-9E56-DCEA0034F4AE", Evroren.Standard.Properties.Resources.View_Synastry, Evroren.Standard.Properties.Resources.Icon_Chart);
 			// The synastry view repeats the main chart view's element set but collates by
 			// HoroscopeB instead of ABCollated.
-			chartView.CollationMode = ChartViewCollationMode.HoroscopeB;
-			chartView.Elements.AddCategory("Sign");
-			chartView.Elements.AddCategory("House");
-			chartView.Elements.AddCategory("Axis");
-			chartView.Elements.RemoveType("Axis/Coascendant");
-			chartView.Elements.RemoveType("Axis/PolarAscendant");
-			chartView.Elements.AddCategory("Planet");
-			chartView.Elements.AddCategory("Node");
-			chartView.Elements.RemoveType("Node/Priapus");
-			chartView.RelatedElements.AddType("Axis/Ascendant");
-			chartView.RelatedElements.AddType("Axis/MediumCoeli");
-			chartView.RelatedElements.AddCategory("Planet");
-			chartView.RelatedElements.AddType("Node/Node");
-			chartView.Relationships.AddType("Aspect/Conjunction");
-			chartView.Relationships.AddType("Aspect/Sextile");
-			chartView.Relationships.AddType("Aspect/Square");
-			chartView.Relationships.AddType("Aspect/Trine");
-			chartView.Relationships.AddType("Aspect/Opposition");
+			synastryView.CollationMode = ChartViewCollationMode.HoroscopeB;
+			synastryView.Elements.AddCategory("Sign");
+			synastryView.Elements.AddCategory("House");
+			synastryView.Elements.AddCategory("Axis");
+			synastryView.Elements.RemoveType("Axis/Coascendant");
+			synastryView.Elements.RemoveType("Axis/PolarAscendant");
+			synastryView.Elements.AddCategory("Planet");
+			synastryView.Elements.AddCategory("Node");
+			synastryView.Elements.RemoveType("Node/Priapus");
+			synastryView.RelatedElements.AddType("Axis/Ascendant");
+			synastryView.RelatedElements.AddType("Axis/MediumCoeli");
+			synastryView.RelatedElements.AddCategory("Planet");
+			synastryView.RelatedElements.AddType("Node/Node");
+			synastryView.Relationships.AddType("Aspect/Conjunction");
+			synastryView.Relationships.AddType("Aspect/Sextile");
+			synastryView.Relationships.AddType("Aspect/Square");
+			synastryView.Relationships.AddType("Aspect/Trine");
+			synastryView.Relationships.AddType("Aspect/Opposition");
 			// Setup print pages ...
 			PrintPage printPage;
 			printPage = new PrintPage("Chart", Evroren.Standard.Properties.Resources.PrintPage_Chart);

@@ -92,7 +92,7 @@ namespace Evroren.Tests
 				Assert.False(main.UseSystemTimeZone);
 				Assert.True(zoneEditor.Enabled);
 				horo.Birth.TimeDesc.Zone = Birth.PlaceDatabase.GetTimeZone("NZST");   // as the browser sets it
-				Assert.Equal(horo.Birth.TimeDesc.ZoneDislayName, Get<LabelControl>(form, "lTimeZone").Text);
+				Assert.Equal(horo.Birth.TimeDesc.ZoneDisplayName, Get<LabelControl>(form, "lTimeZone").Text);
 				zone.SelectedIndex = 0;
 				Assert.True(main.UseSystemTimeZone);
 				Assert.False(zoneEditor.Enabled);

@@ -93,7 +93,7 @@ namespace Evroren.Base.Astro
 		/// <summary>
 		/// Zone text for a label: the zone's name, or the kind and offset without a zone.
 		/// </summary>
-		public string ZoneDislayName
+		public string ZoneDisplayName
 		{
 			get { return zone != null ? zone.Name : KindString(); }
 		}

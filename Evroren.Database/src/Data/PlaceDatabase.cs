@@ -516,12 +516,12 @@ namespace Evroren.Database.Data
               break;
 
             case "GMT":
-              String ziegmt = reader.Read<String>().Trim();
+              String gmt = reader.Read<String>().Trim();
               // The source "GMT" text looks like "+hh:mm" or "-hh:mm". A '+' becomes a negative
               // delta, the reverse of the sign in the text, so that it matches the west-negative
               // convention used by GetTimeZone.
-              zone.Delta = Int32.Parse(ziegmt.Substring(1, 2)) * 100 + Int32.Parse(ziegmt.Substring(4, 2));
-              if (ziegmt[0] == '+') zone.Delta = -zone.Delta;
+              zone.Delta = Int32.Parse(gmt.Substring(1, 2)) * 100 + Int32.Parse(gmt.Substring(4, 2));
+              if (gmt[0] == '+') zone.Delta = -zone.Delta;
               break;
           }
 

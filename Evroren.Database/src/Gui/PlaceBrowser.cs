@@ -350,28 +350,28 @@ namespace Evroren.Database.Gui
 			lbCountries.BeginUpdate();
 			lbCountries.Items.Clear();
 
-			String prefix = eCountries.Text.ToUpper();
-			int firstIndex = 0;
+			String filter = eCountries.Text.ToUpper();
+			int addedIndex = 0;
 			int prefIndex = -1;
 			int prefPos = Int32.MaxValue;
 			int pos;
 
 			foreach (Country country in PlaceDatabase.Instance.Countries)
 			{
-				if (prefix.Length > 0)
+				if (filter.Length > 0)
 				{
-					pos = country.DisplayName.ToUpper().IndexOf(prefix);
+					pos = country.DisplayName.ToUpper().IndexOf(filter);
 					if (pos >= 0)
 					{
 						lbCountries.Items.Add(country);
 
 						if (pos < prefPos)
 						{
-							prefIndex = firstIndex;
+							prefIndex = addedIndex;
 							prefPos = pos;
 						}
 
-						firstIndex++;
+						addedIndex++;
 					}
 				}
 				else lbCountries.Items.Add(country);
@@ -403,27 +403,27 @@ namespace Evroren.Database.Gui
 
 			if (selectedCountry != null)
 			{
-				String prefix = ePlaces.Text.ToUpper();
-				int firstIndex = 0;
+				String filter = ePlaces.Text.ToUpper();
+				int addedIndex = 0;
 				int prefPos = Int32.MaxValue;
 				int pos;
 
 				foreach (Place place in selectedCountry.Places)
 				{
-					if (prefix.Length > 0)
+					if (filter.Length > 0)
 					{
-						pos = place.Name.ToUpper().IndexOf(prefix);
+						pos = place.Name.ToUpper().IndexOf(filter);
 						if (pos >= 0)
 						{
 							lbPlaces.Items.Add(place);
 
 							if (pos < prefPos)
 							{
-								prefIndex = firstIndex;
+								prefIndex = addedIndex;
 								prefPos = pos;
 							}
 
-							firstIndex++;
+							addedIndex++;
 						}
 					}
 					else lbPlaces.Items.Add(place);

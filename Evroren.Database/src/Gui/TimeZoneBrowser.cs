@@ -184,7 +184,7 @@ namespace Evroren.Database.Gui {
 			string text = eZones.Text.ToUpper();
 			int addedIndex = 0;
 			int showIndex = -1;
-			int index = int.MaxValue;
+			int bestScore = int.MaxValue;
 			foreach (TimeZoneGroup group in PlaceDatabase.Instance.TimeZoneGroups) {
 				bool show = true;
 				if (text.Length > 0) {
@@ -193,18 +193,18 @@ namespace Evroren.Database.Gui {
 					foreach (TimeZone zone in group.Members.Values) {
 						// Name matches get 10 added, so a code match at position 3 (score 3) beats
 						// a name match at position 0 (score 10).
-						int idx = zone.Code.IndexOf(text);
-						if (idx < 0) {
-							idx = zone.Name.ToUpper().IndexOf(text);
-							if (idx >= 0)
-								idx += 10;
+						int score = zone.Code.IndexOf(text);
+						if (score < 0) {
+							score = zone.Name.ToUpper().IndexOf(text);
+							if (score >= 0)
+								score += 10;
 						}
-						if (idx >= 0) {
+						if (score >= 0) {
 							grpfound = true;
 							// A strict less-than keeps the first of equally good matches.
-							if (idx < index) {
+							if (score < bestScore) {
 								showIndex = grpIndex;
-								index = idx;
+								bestScore = score;
 							}
 						}
 						// grpIndex counts every member of the group, matching or not, because

@@ -16,10 +16,10 @@ namespace Evroren.Standard.Astro
 		public MotionDirType(RelationType reltype, bool retr) : base(reltype, retr ? "Retrograde" : "Direct")
 		{
 			retrograde = retr;
-			string[] displignrr = Plugin.GetResourceString(
+			string[] resstr = Plugin.GetResourceString(
 				String.Format("MotionDir_{0}", Name)).Split(';');
-			displayName = displignrr[0];
-			Symbol = displignrr[1];
+			displayName = resstr[0];
+			Symbol = resstr[1];
             // Slot 0 holds Direct and slot 1 Retrograde, matching the index used by
             // DetermineMotionDir.
             MotionDir.MotionDirTypes[retr?1:0] = this;

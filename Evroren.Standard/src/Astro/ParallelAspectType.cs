@@ -58,9 +58,9 @@ namespace Evroren.Standard.Astro
             brush = new SolidBrush(col);
             // The resource string holds the display name and the symbol separated by ';'. Fewer
             // than two parts makes the index below throw.
-            string[] array = Plugin.GetResourceString($"ParallelAspect_{base.Name}").Split(';');
-            displayName = array[0];
-            Symbol = array[1];
+            string[] resstr = Plugin.GetResourceString($"ParallelAspect_{base.Name}").Split(';');
+            displayName = resstr[0];
+            Symbol = resstr[1];
             // Constructing an instance registers it in the global list and with both option pages,
             // so each type must be built only once.
             ParallelAspect.parallelAspectTypes.Add(this);
@@ -101,11 +101,11 @@ namespace Evroren.Standard.Astro
         {
             // Both separations are taken with the A declination negated when the aspect is
             // contraparallel. For example, with A at 10° and B at -9.8°, contraparallel gives 0.2.
-            double num = declB0 - (contra ? (0.0 - declA0) : declA0);
-            double num2 = declB1 - (contra ? (0.0 - declA1) : declA1);
+            double dif0 = declB0 - (contra ? (0.0 - declA0) : declA0);
+            double dif1 = declB1 - (contra ? (0.0 - declA1) : declA1);
             // The aspect is exact between the two moments when the separation changes sign. A zero
             // at only one end also counts, because Math.Sign returns 0 there.
-            return Math.Sign(num) != Math.Sign(num2);
+            return Math.Sign(dif0) != Math.Sign(dif1);
         }
     }
 }

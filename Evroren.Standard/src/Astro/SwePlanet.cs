@@ -189,30 +189,30 @@ namespace Evroren.Standard.Astro
 
         void IChartElement.Add(ChartView view)
         {
-            ChartSymbolRingElement chartSymbolRingElement = new ChartSymbolRingElement();
-            chartSymbolRingElement.Element = this;
-            chartSymbolRingElement.Angle = (float)base.Longitude;
-            chartSymbolRingElement.Symbol = Type.Symbol;
+            ChartSymbolRingElement symbolElem = new ChartSymbolRingElement();
+            symbolElem.Element = this;
+            symbolElem.Angle = (float)base.Longitude;
+            symbolElem.Symbol = Type.Symbol;
             // The raw field is read without Validate. Longitude is read first, which validates, so
             // the speed is current by this point.
             if (longitudeSpeed < 0.0)
             {
-                chartSymbolRingElement.Symbol += "~$@B^-6R$";
+                symbolElem.Symbol += "~$@B^-6R$";
             }
-            chartSymbolRingElement.SymbolBrush = ((Dignity != null) ? Dignity.Brush : null);
-            chartSymbolRingElement.SymbolScale = Type.SymbolScale;
-            chartSymbolRingElement.InnerPointer = true;
-            chartSymbolRingElement.OuterPointer = true;
-            view.AddSymbolRingElement("Planets", chartSymbolRingElement);
+            symbolElem.SymbolBrush = ((Dignity != null) ? Dignity.Brush : null);
+            symbolElem.SymbolScale = Type.SymbolScale;
+            symbolElem.InnerPointer = true;
+            symbolElem.OuterPointer = true;
+            view.AddSymbolRingElement("Planets", symbolElem);
             if (view.Type.Positions)
             {
-                ChartSymbolRingElement chartSymbolRingElement2 = new ChartSymbolRingElement();
-                chartSymbolRingElement2.Element = this;
-                chartSymbolRingElement2.Angle = (float)base.Longitude;
+                ChartSymbolRingElement positionElem = new ChartSymbolRingElement();
+                positionElem.Element = this;
+                positionElem.Angle = (float)base.Longitude;
                 // Only the position within the sign is shown, for example 75.5° gives 15.5°.
-                chartSymbolRingElement2.Symbol = Evroren.Standard.Gui.Angle.ToChartSymbolString(base.Longitude % 30.0);
-                chartSymbolRingElement2.SymbolScale = 1f;
-                view.AddSymbolRingElement("PlanetPositions", chartSymbolRingElement2);
+                positionElem.Symbol = Evroren.Standard.Gui.Angle.ToChartSymbolString(base.Longitude % 30.0);
+                positionElem.SymbolScale = 1f;
+                view.AddSymbolRingElement("PlanetPositions", positionElem);
             }
         }
     }

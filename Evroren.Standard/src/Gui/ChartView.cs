@@ -110,12 +110,12 @@ namespace Evroren.Standard.Gui
 				// libgdiplus rasterises regions in chart units before the transform.
 				GraphicsPath pinnerelli = new GraphicsPath();
 				pinnerelli.AddEllipse(-innerrad, -innerrad, 2 * innerrad, 2 * innerrad);
-				GraphicsPath poutterelli = new GraphicsPath();
-				poutterelli.AddEllipse(-outerrad, -outerrad, 2 * outerrad, 2 * outerrad);
-				poutterelli.AddPath(pinnerelli, false);
-				graphics.FillPath(brush, poutterelli);
+				GraphicsPath pouterelli = new GraphicsPath();
+				pouterelli.AddEllipse(-outerrad, -outerrad, 2 * outerrad, 2 * outerrad);
+				pouterelli.AddPath(pinnerelli, false);
+				graphics.FillPath(brush, pouterelli);
 				pinnerelli.Dispose();
-				poutterelli.Dispose();
+				pouterelli.Dispose();
 			}
 		}
 
@@ -157,21 +157,20 @@ namespace Evroren.Standard.Gui
 			else
 			{
 				double rota0 = Base.Mat.Angle.DegToRad(rotation + ang0);
-				// The sine and cosine names are swapped on purpose: with x = -r·cos and y = r·sin,
-				// angle 0 after rotation lies at the left, and angles grow going down the left
-				// side.
-				float rsin0 = (float)Math.Cos(rota0);
-				float rcos0 = (float)Math.Sin(rota0);
+				// With x = -r·cos and y = r·sin, angle 0 after rotation lies at the left, and angles
+				// grow going down the left side.
+				float cos0 = (float)Math.Cos(rota0);
+				float sin0 = (float)Math.Sin(rota0);
 				double rota1 = Base.Mat.Angle.DegToRad(rotation + ang1);
-				float rsin1 = (float)Math.Cos(rota1);
-				float rcos1 = (float)Math.Sin(rota1);
+				float cos1 = (float)Math.Cos(rota1);
+				float sin1 = (float)Math.Sin(rota1);
 
 				graphics.DrawLine(
 					pen,
-					-rad0 * rsin0,
-					rad0 * rcos0,
-					-rad1 * rsin1,
-					rad1 * rcos1
+					-rad0 * cos0,
+					rad0 * sin0,
+					-rad1 * cos1,
+					rad1 * sin1
 					);
 			}
 		}
@@ -194,15 +193,15 @@ namespace Evroren.Standard.Gui
 			else
 			{
 				double rota = Base.Mat.Angle.DegToRad(rotation + ang);
-				float rsin = (float)Math.Cos(rota);
-				float rcos = (float)Math.Sin(rota);
+				float cos = (float)Math.Cos(rota);
+				float sin = (float)Math.Sin(rota);
 
 				graphics.DrawLine(
 					pen,
-					-rad0 * rsin,
-					rad0 * rcos,
-					-rad1 * rsin,
-					rad1 * rcos
+					-rad0 * cos,
+					rad0 * sin,
+					-rad1 * cos,
+					rad1 * sin
 					);
 			}
 		}
@@ -230,11 +229,11 @@ namespace Evroren.Standard.Gui
 				else
 				{
 					double rota = Base.Mat.Angle.DegToRad(rotation + angs[i]);
-					float rsin = (float)Math.Cos(rota);
-					float rcos = (float)Math.Sin(rota);
+					float cos = (float)Math.Cos(rota);
+					float sin = (float)Math.Sin(rota);
 
-					polypoints[i].X = -rads[i] * rsin;
-					polypoints[i].Y = rads[i] * rcos;
+					polypoints[i].X = -rads[i] * cos;
+					polypoints[i].Y = rads[i] * sin;
 				}
 			}
 
@@ -261,10 +260,10 @@ namespace Evroren.Standard.Gui
 			else
 			{
 				double rota = Base.Mat.Angle.DegToRad(rotation + ang);
-				float rsin = (float)Math.Cos(rota);
-				float rcos = (float)Math.Sin(rota);
+				float cos = (float)Math.Cos(rota);
+				float sin = (float)Math.Sin(rota);
 
-				Base.Gui.DisplayFont.DrawString(graphics, symbol, brush, -rad * rsin, rad * rcos, scale, StringAlignment.Center, StringAlignment.Center, outlinepen);
+				Base.Gui.DisplayFont.DrawString(graphics, symbol, brush, -rad * cos, rad * sin, scale, StringAlignment.Center, StringAlignment.Center, outlinepen);
 			}
 		}
 

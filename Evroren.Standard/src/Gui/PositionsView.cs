@@ -209,7 +209,7 @@ namespace Evroren.Standard.Gui
 			// Elements
 			ElementCategory curcat = null;
 			TableItem catitem = null;
-			TableItem cati2tem = null;
+			TableItem catbaritem = null;
 
 			foreach (ElementType eltype in Type.Elements.Types)
             {
@@ -252,7 +252,7 @@ namespace Evroren.Standard.Gui
 							item.CellRect = new Rectangle(leftst, row, totalwidth, 1);
                             item.BackBrush = HoroscopeTableViewGlobals.Instance.MediumItemBrush;
                             this.Table.AddItem(item);
-                            cati2tem = item;
+                            catbaritem = item;
 
                             item.AutoHighlightItems = new List<TableItem>();
 
@@ -306,8 +306,8 @@ namespace Evroren.Standard.Gui
                         if (catitem != null)
                             catitem.AutoHighlightItems.Add(item);
 
-                        if (cati2tem != null)
-                            cati2tem.AutoHighlightItems.Add(item);
+                        if (catbaritem != null)
+                            catbaritem.AutoHighlightItems.Add(item);
 
                         // Name, optional
                         if (Type.ElementNames)
@@ -332,12 +332,12 @@ namespace Evroren.Standard.Gui
                             if (catitem != null)
                                 catitem.AutoHighlightItems.Add(item);
 
-                            if (cati2tem != null)
-                                cati2tem.AutoHighlightItems.Add(item);
+                            if (catbaritem != null)
+                                catbaritem.AutoHighlightItems.Add(item);
                         }
                     }
 
-                    int pos2 = 0;
+                    int colindex = 0;
 
                     pos = leftst;
 
@@ -350,21 +350,21 @@ namespace Evroren.Standard.Gui
                         this.Table.AddItem(item);
                         elitems.Add(item);
 
-                        // pos2 counts the columns in the same order as the header loop, so
-                        // titems[pos2] is the header above this cell.
-                        titems[pos2].AutoHighlightItems.Add(item);
+                        // colindex counts the columns in the same order as the header loop, so
+                        // titems[colindex] is the header above this cell.
+                        titems[colindex].AutoHighlightItems.Add(item);
 
                         if (catitem != null)
                             catitem.AutoHighlightItems.Add(item);
 
-                        if (cati2tem != null)
-                            cati2tem.AutoHighlightItems.Add(item);
+                        if (catbaritem != null)
+                            catbaritem.AutoHighlightItems.Add(item);
 
                         item.AutoHighlightItems = new List<TableItem>();
-                        item.AutoHighlightItems.Add(titems[pos2]);
+                        item.AutoHighlightItems.Add(titems[colindex]);
 
                         pos += ColumnWidths[(int)col];
-                        pos2++;
+                        colindex++;
                     }
 
                     row++;

@@ -88,9 +88,9 @@ namespace Evroren.Standard.Gui
 					cat += 1;
 					curcat = elem.Category;
 				}
-				System.Drawing.Brush drb = null;
+				System.Drawing.Brush dignbrush = null;
 				if (Type.UseDignityColors && elem is Standard.Astro.IDignity && ((Standard.Astro.IDignity)elem).Dignity != null)
-					drb = ((Standard.Astro.IDignity)elem).Dignity.Brush;
+					dignbrush = ((Standard.Astro.IDignity)elem).Dignity.Brush;
 
 				// Flipped tables grow leftwards from column 300, so rows wider than 300 columns
 				// would run into negative columns.
@@ -108,9 +108,9 @@ namespace Evroren.Standard.Gui
 					if (elem.Type.Symbol != null)
 					{
 						tabitem.BackBrush = HoroscopeTableViewGlobals.Instance.LightItemBrush;
-						if (drb != null)
+						if (dignbrush != null)
 						{
-							tabitem.TextBrush = drb;
+							tabitem.TextBrush = dignbrush;
 							tabitem.TextBlackable = false;
 						}
 						tabitem.Text = elem.Type.Symbol;
@@ -127,8 +127,8 @@ namespace Evroren.Standard.Gui
 				else
 					curcol += columnWidth;
 
-				int ctgry = 0;
-				ElementCategory curctgry = null;
+				int cat2 = 0;
+				ElementCategory curcat2 = null;
 
 				// Only elements listed before this one are compared, which gives a
 				// lower-triangular grid.
@@ -137,10 +137,10 @@ namespace Evroren.Standard.Gui
 					Element elem2 = Horoscope.GetElement(Type.Elements.GetType(j));
 					if (!elem2.Category.IntraRelatable) continue;
 
-					if (elem2.Category != curctgry)
+					if (elem2.Category != curcat2)
 					{
-						ctgry += 1;
-						curctgry = elem2.Category;
+						cat2 += 1;
+						curcat2 = elem2.Category;
 					}
 
 					Relationship reln = null;
@@ -160,7 +160,7 @@ namespace Evroren.Standard.Gui
 					}
 
 					TableItem tabitem = new TableItem();
-					tabitem.Group = cat | (ctgry << 8);
+					tabitem.Group = cat | (cat2 << 8);
 					tabitem.CellRect = new Rectangle(curcol, row, columnWidth, 1);
 					if (reln != null && reln.Type.Symbol != null)
 					{
@@ -185,9 +185,9 @@ namespace Evroren.Standard.Gui
 					// element's symbol goes into the row above as its column header.
 					if (j == i - 1)
 					{
-						System.Drawing.Brush elb = null;
+						System.Drawing.Brush dignbrush2 = null;
 						if (Type.UseDignityColors && elem2 is Standard.Astro.IDignity && ((Standard.Astro.IDignity)elem2).Dignity != null)
-							elb = ((Standard.Astro.IDignity)elem2).Dignity.Brush;
+							dignbrush2 = ((Standard.Astro.IDignity)elem2).Dignity.Brush;
 
 						tabitem = new TableItem();
 						tabitem.Group = cat | 0x20000;
@@ -195,9 +195,9 @@ namespace Evroren.Standard.Gui
 						if (elem2.Type.Symbol != null)
 						{
 							tabitem.BackBrush = HoroscopeTableViewGlobals.Instance.LightItemBrush;
-							if (elb != null)
+							if (dignbrush2 != null)
 							{
-								tabitem.TextBrush = elb;
+								tabitem.TextBrush = dignbrush2;
 								tabitem.TextBlackable = false;
 							}
 							tabitem.Text = elem2.Type.Symbol;

@@ -103,7 +103,7 @@ namespace Evroren.Base.Gui
 			if (timeDesc != null)
 			{
 				if (Has(DateTimeItems.TimeZone))
-					AddLine(lines, timeDesc.ZoneDislayName);
+					AddLine(lines, timeDesc.ZoneDisplayName);
 				if (Has(DateTimeItems.Time))
 					AddLine(lines, timeDesc.ToLongString());
 			}
@@ -120,7 +120,7 @@ namespace Evroren.Base.Gui
 				else if (Has(DateTimeItems.Date) && birth.Date != null)
 					AddLine(lines, birth.Date.ToLongString());
 				if (Has(DateTimeItems.TimeZone) && birth.TimeDesc != null)
-					AddLine(lines, birth.TimeDesc.ZoneDislayName);
+					AddLine(lines, birth.TimeDesc.ZoneDisplayName);
 			}
 			label.Text = string.Join(Environment.NewLine, lines.ToArray());
 			lineCount = lines.Count;
