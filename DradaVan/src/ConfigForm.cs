@@ -531,9 +531,9 @@ namespace DradaVan
         private void SetScreenScale()
         {
             if (this.previewPanel.Width >= this.previewPanel.Height)
-                this.chartView.ScreenScale = (Single)this.previewPanel.Height / c_ReferenceScreenHeight;
+                this.chartView.ScreenScale = this.previewPanel.Height / c_ReferenceScreenHeight;
             else
-                this.chartView.ScreenScale = (Single)this.previewPanel.Width / c_ReferenceScreenWidth;
+                this.chartView.ScreenScale = this.previewPanel.Width / c_ReferenceScreenWidth;
         }
         private void previewPanel_SizeChanged(object sender, EventArgs e)
         {

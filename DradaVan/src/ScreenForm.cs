@@ -102,7 +102,7 @@ namespace DradaVan
 
 		private void chartView_MouseMove(object sender, MouseEventArgs e)
 		{
-			if (MainForm.Instance.AppMode != AppMode.Normal || MainForm.Instance.QuitMode != 0)
+			if (MainForm.Instance.AppMode != AppMode.Normal || MainForm.Instance.QuitMode != QuitMode.AnyKeyOrMouse)
 				return;
 			// The first move only records the position, since a move event can arrive without real
 			// motion.
@@ -154,7 +154,7 @@ namespace DradaVan
 				ignore_ScreenForm_Activated = false;
 				return;
 			}
-			Evroren.Base.Sys.Config.Instance.Load("Astral Screen");
+			Evroren.Base.Sys.Config.Instance.Load(MainForm.ConfigPreset);
 		}
     }
 }

@@ -54,14 +54,14 @@ namespace Evroren.Standard {
 			new SweHouseSystem("WholeSign", 'W');
 			new SweHouseSystem("Vehlow", 'V');
 			// Dignities ...
-			new Dignity("Dignity", Evroren.Standard.Properties.Resources.Dignity_Dignity, Evroren.Base.Mat.Color.FromRgb((UInt32)0xA600));
+			new Dignity("Dignity", Evroren.Standard.Properties.Resources.Dignity_Dignity, Evroren.Base.Mat.Color.FromRgb(0xA600));
 			// Each dignity's first argument is the key used in the SetDignity rule strings further
 			// down, for example "Planet/Sun,Detriment,Sign/Aquarius". Renaming one here breaks
 			// every rule that names it.
-			new Dignity("Detriment", Evroren.Standard.Properties.Resources.Dignity_Detriment, Evroren.Base.Mat.Color.FromRgb((UInt32)0xFF0000));
-			new Dignity("Exaltation", Evroren.Standard.Properties.Resources.Dignity_Exaltation, Evroren.Base.Mat.Color.FromRgb((UInt32)0xD8A000));
-			new Dignity("Fall", Evroren.Standard.Properties.Resources.Dignity_Fall, Evroren.Base.Mat.Color.FromRgb((UInt32)0x800080));
-			new Dignity("Power", Evroren.Standard.Properties.Resources.Dignity_Power, Evroren.Base.Mat.Color.FromRgb((UInt32)0x6000));
+			new Dignity("Detriment", Evroren.Standard.Properties.Resources.Dignity_Detriment, Evroren.Base.Mat.Color.FromRgb(0xFF0000));
+			new Dignity("Exaltation", Evroren.Standard.Properties.Resources.Dignity_Exaltation, Evroren.Base.Mat.Color.FromRgb(0xD8A000));
+			new Dignity("Fall", Evroren.Standard.Properties.Resources.Dignity_Fall, Evroren.Base.Mat.Color.FromRgb(0x800080));
+			new Dignity("Power", Evroren.Standard.Properties.Resources.Dignity_Power, Evroren.Base.Mat.Color.FromRgb(0x6000));
 			// Setup element-types ...
 			ElementCategory auxiliaryCategory = new ElementCategory("Auxiliary");
 			// The auxiliary calculation types have no visible category name. They are registered
@@ -235,8 +235,8 @@ namespace Evroren.Standard {
 			// Quintiles need a 72-degree group: 1 × 72 = 72 and 2 × 72 = 144. Neither angle is a
 			// multiple of 15.
 			aspectGroup = new AspectGroup(72.0);
-			new AspectType(Aspect.AspectRelationType, aspectGroup, 1, 1.75, "Quintile", null, null, Evroren.Base.Mat.Color.FromRgb((UInt32)0x80FF));
-			new AspectType(Aspect.AspectRelationType, aspectGroup, 2, 1.75, "Biquintile", null, null, Evroren.Base.Mat.Color.FromRgb((UInt32)0x80FF));
+			new AspectType(Aspect.AspectRelationType, aspectGroup, 1, 1.75, "Quintile", null, null, Evroren.Base.Mat.Color.FromRgb(0x80FF));
+			new AspectType(Aspect.AspectRelationType, aspectGroup, 2, 1.75, "Biquintile", null, null, Evroren.Base.Mat.Color.FromRgb(0x80FF));
 			// Setup parallel-aspect relationship-types ...
 			new ParallelAspectRelationType();
 			// The two parallel-aspect types differ only by the flag. Both are drawn in black.

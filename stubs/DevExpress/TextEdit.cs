@@ -143,9 +143,8 @@ namespace DevExpress.XtraEditors
 				Controls.RemoveAt(0);
 				old.Dispose();
 			}
-			foreach (EditorButton eb in Properties.Buttons)
+			foreach (EditorButton button in Properties.Buttons)
 			{
-				EditorButton button = eb;
 				EditorButtonControl b = new EditorButtonControl(button.Caption);
 				b.Cursor = Cursors.Default;
 				b.TabStop = false;

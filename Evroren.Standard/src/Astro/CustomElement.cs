@@ -1,5 +1,4 @@
 using Evroren.Base.Astro;
-using Evroren.Base.Common;
 
 namespace Evroren.Standard.Astro {
 	/// <summary>
@@ -13,15 +12,15 @@ namespace Evroren.Standard.Astro {
 			if (srcelem is IGeocentric) {
 				if (srcelem is IHousePosition) {
 					if (srcelem is IDignity) {
-						return new CustomPlanet (((Entity<ElementType, Evroren.Base.Astro.Element>)srcelem).Type, horo);
+						return new CustomPlanet (srcelem.Type, horo);
 					} else {
-						return new CustomHousePosition (((Entity<ElementType, Evroren.Base.Astro.Element>)srcelem).Type, horo);
+						return new CustomHousePosition (srcelem.Type, horo);
 					}
 				} else {
-					return new CustomGeocentric (((Entity<ElementType, Evroren.Base.Astro.Element>)srcelem).Type, horo);
+					return new CustomGeocentric (srcelem.Type, horo);
 				}
 			}
-			return new CustomNullElement (((Entity<ElementType, Evroren.Base.Astro.Element>)srcelem).Type, horo);
+			return new CustomNullElement (srcelem.Type, horo);
 		}
 	}
 

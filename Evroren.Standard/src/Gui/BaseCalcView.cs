@@ -108,7 +108,7 @@ protected override void BuildTable() {
 		item.Text = strings.Columns[(int) column];
 		
 		// left align it if we got text
-		if ((int)column < 4) item.HAlignment = StringAlignment.Near;
+		if (column < BaseCalcViewColumn.RAMC) item.HAlignment = StringAlignment.Near;
 
 		Table.AddItem(item);
 		

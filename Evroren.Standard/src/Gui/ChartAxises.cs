@@ -59,7 +59,7 @@ namespace Evroren.Standard.Gui {
 						// In a linear chart the arrow is moved sideways by the signed angle scaled
 						// to 2 per 180 degrees instead of being rotated; e.g. rotation 0 and
 						// longitude 105 give a shift of 1.
-						float shift = 2 * (float)Evroren.Base.Mat.Angle.NormalizeSigned(
+						float shift = ChartView.LinearXScale * (float)Evroren.Base.Mat.Angle.NormalizeSigned(
 							view.Rotation + longitude - 15) / 180;
 						for (int i = 0; i < 4; i++) { arrow[i].X += shift; arrow[i].Y += 0.5f; }
 					} else {

@@ -73,7 +73,7 @@ namespace Evroren.Standard.Gui
 			)
 		{
 			if (Type.Linear)
-				graphics.FillRectangle(brush, -2f, 0.5f - rad, 4f, rad);
+				graphics.FillRectangle(brush, -LinearXScale, 0.5f - rad, 2 * LinearXScale, rad);
 			else
 				graphics.FillEllipse(brush, -rad, -rad, 2 * rad, 2 * rad);
 		}
@@ -87,7 +87,7 @@ namespace Evroren.Standard.Gui
 			)
 		{
 			if (Type.Linear)
-				graphics.DrawLine(pen, -2f, 0.5f - rad, +2f, 0.5f - rad);
+				graphics.DrawLine(pen, -LinearXScale, 0.5f - rad, LinearXScale, 0.5f - rad);
 			else
 				graphics.DrawEllipse(pen, -rad, -rad, 2 * rad, 2 * rad);
 		}
@@ -102,7 +102,7 @@ namespace Evroren.Standard.Gui
 			)
 		{
 			if (Type.Linear)
-				graphics.FillRectangle(brush, -2f, 0.5f - outerrad, 4f, outerrad - innerrad);
+				graphics.FillRectangle(brush, -LinearXScale, 0.5f - outerrad, 2 * LinearXScale, outerrad - innerrad);
 			else
 			{
 				// The ring is the outer ellipse minus the inner one (alternate fill of both), so the
@@ -134,8 +134,8 @@ namespace Evroren.Standard.Gui
 			{
 				// Maps an angle to x in [-2, 2]: 180° of signed angle is 2 units. The 15° shift
 				// moves the strip's left edge by half a sign.
-				float x0 = 2 * (float)Base.Mat.Angle.NormalizeSigned(rotation + ang0 - 15) / 180f;
-				float x1 = 2 * (float)Base.Mat.Angle.NormalizeSigned(rotation + ang1 - 15) / 180f; ;
+				float x0 = LinearXScale * (float)Base.Mat.Angle.NormalizeSigned(rotation + ang0 - 15) / 180f;
+				float x1 = LinearXScale * (float)Base.Mat.Angle.NormalizeSigned(rotation + ang1 - 15) / 180f;
 				rad0 = 0.5f - rad0; rad1 = 0.5f - rad1;
 				// Two points at the same height would give a flat line lying on the ring, so it is
 				// bowed into a curve whose depth is 10% of the x distance.
@@ -187,7 +187,7 @@ namespace Evroren.Standard.Gui
 		{
 			if (Type.Linear)
 			{
-				float x0 = 2 * (float)Base.Mat.Angle.NormalizeSigned(rotation + ang - 15) / 180f;
+				float x0 = LinearXScale * (float)Base.Mat.Angle.NormalizeSigned(rotation + ang - 15) / 180f;
 				graphics.DrawLine(pen, x0, 0.5f - rad0, x0, 0.5f - rad1);
 			}
 			else
@@ -221,9 +221,7 @@ namespace Evroren.Standard.Gui
 			{
 				if (Type.Linear)
 				{
-					float x = 2 * (float)Base.Mat.Angle.NormalizeSigned(rotation + angs[i] - 15) / 180f;
-
-					polypoints[i].X = x;
+					polypoints[i].X = LinearXScale * (float)Base.Mat.Angle.NormalizeSigned(rotation + angs[i] - 15) / 180f;
 					polypoints[i].Y = 0.5f - rads[i];
 				}
 				else
@@ -254,7 +252,7 @@ namespace Evroren.Standard.Gui
 		{
 			if (Type.Linear)
 			{
-				float x = 2 * (float)Base.Mat.Angle.NormalizeSigned(rotation + ang - 15) / 180f;
+				float x = LinearXScale * (float)Base.Mat.Angle.NormalizeSigned(rotation + ang - 15) / 180f;
 				Base.Gui.DisplayFont.DrawString(graphics, symbol, brush, x, 0.5f - rad, scale, StringAlignment.Center, StringAlignment.Center, outlinepen);
 			}
 			else

@@ -210,10 +210,7 @@ namespace Evroren.Base.Gui
 					items = sub.DropDownItems;
 				}
 				foreach (IEntityType t in g.Types)
-				{
-					IEntityType type = t;
-					items.Add(new ToolStripMenuItem(TypeText(t), null, (s, a) => SetHeld(type, true)));
-				}
+					items.Add(new ToolStripMenuItem(TypeText(t), null, (s, a) => SetHeld(t, true)));
 			}
 			add.Enabled = add.DropDownItems.Count > 0;
 			menu.Items.Add(add);
