@@ -24,8 +24,8 @@ namespace Evroren.Database {
 		void IPlugin.Register() {
 			PlaceDatabase.Initialize();
 			HoroscopeBrowser.Initialize();
-			// Each AddType is followed by its column value; the pairs appear to go together, so
-			// keep them in order.
+			// The browser pairs elements and columns by index, so each AddType is followed by its
+			// column.
 			HoroscopeBrowser.Instance.Elements.AddType("Axis/Ascendant");
 			HoroscopeBrowser.Instance.Columns.AddValue(PositionsViewColumn.Longitude);
 			HoroscopeBrowser.Instance.Elements.AddType("Planet/Sun");

@@ -14,9 +14,9 @@ using View = Evroren.Base.Gui.HoroscopeView;
 namespace PluginHost
 {
 	/// <summary>
-	/// A short example that does the host application's part for the plugin jobs the screen saver
-	/// does not reach: the horoscope browser, the place database conversion and the chart views of
-	/// two horoscopes.
+	/// A short example that does the host application's part for the plugin features the screen
+	/// saver does not use: the horoscope browser, the place database conversion and the chart views
+	/// of two horoscopes.
 	/// </summary>
 	static class Program
 	{

@@ -10,7 +10,7 @@ using SE = Evroren.Standard.Astro.Element;
 
 namespace Evroren.Tests;
 
-/// <summary>Job 8: each element category and relation type, against libswe and published values.</summary>
+/// <summary>Each element category and relation type, against libswe and published values.</summary>
 public class CalculationTests
 {
 	const double D = Math.PI / 180;

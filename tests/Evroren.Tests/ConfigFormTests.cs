@@ -52,7 +52,7 @@ namespace Evroren.Tests
 			return true;
 		}
 
-		/// <summary>Job 5: the lists show the settings and a choice applies at once.</summary>
+		/// <summary>The lists show the settings and a choice applies at once.</summary>
 		[Fact]
 		public void DialogShowsTheSettingsAndAppliesEachChoiceAtOnce()
 		{
@@ -107,7 +107,7 @@ namespace Evroren.Tests
 			}
 		}
 
-		/// <summary>Job 5: checking a type in a list editor adds it to the list and the preview draws it.</summary>
+		/// <summary>Checking a type in a list editor adds it to the list and the preview draws it.</summary>
 		[Fact]
 		public void CheckingAndUncheckingAnElementChangesTheListAndThePreview()
 		{
@@ -141,7 +141,7 @@ namespace Evroren.Tests
 			finally { form.Dispose(); }
 		}
 
-		/// <summary>Job 4: F9 hides the screens, shows the dialog over the screens' own chart, then shows them again.</summary>
+		/// <summary>F9 hides the screens, shows the dialog over the screens' own chart, then shows them again.</summary>
 		[Fact]
 		public void F9OpensTheDialogOverHiddenScreensAndShowsThemAgain()
 		{
@@ -180,7 +180,7 @@ namespace Evroren.Tests
 			}
 		}
 
-		/// <summary>Job 6: /d W H gives one W x H window, not on top, that reloads the config when activated again.</summary>
+		/// <summary>/d W H gives one W x H window, not on top, that reloads the config when activated again.</summary>
 		[Fact]
 		public void DesignModeWindowHasTheSizeIsNotOnTopAndReloadsTheConfigWhenActivatedAgain()
 		{

@@ -18,7 +18,7 @@ using StdElement = Evroren.Standard.Astro.Element;
 
 namespace Evroren.Tests
 {
-	/// <summary>Job 13: the horoscope browser over a folder of .hrs files, its folder button and its save-file dialog.</summary>
+	/// <summary>The horoscope browser over a folder of .hrs files, its folder button and its save-file dialog.</summary>
 	public class HoroscopeBrowserTests
 	{
 		// A .hrs file as Birth.Load reads it: root EvrorenHoroscope, one Birth with its parts as elements.

@@ -387,7 +387,7 @@ namespace Evroren.Database.Data
     #endregion
 
 
-    #region // database cosntruction interface
+    #region // database construction interface
 
     /// <summary>
     /// add given time zone to a time zone group
@@ -808,7 +808,7 @@ namespace Evroren.Database.Data
     #endregion
 
 
-    #region // data fiels
+    #region // data fields
 
     SortedDictionary<String, TimeZone> timeZonesByCode = new SortedDictionary<string, TimeZone>();
     SortedDictionary<int, TimeZone> timeZonesByDelta = new SortedDictionary<int, TimeZone>();

@@ -28,9 +28,6 @@ namespace Evroren.Standard.Astro
 
         // Main axis element types
         public static List<ElementType> MainAxisTypes = new List<ElementType>();
-        /// <summary>
-        /// These are indexed from 1 to 12, so slot 0 stays unused.
-        /// </summary>
         public static List<ElementType> MainAxisOppositeTypes = new List<ElementType>();
 
 		// Types access
